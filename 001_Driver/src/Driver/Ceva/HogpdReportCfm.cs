@@ -1,0 +1,70 @@
+using System;
+using System.Linq;
+
+namespace BriraVo.RSL10.Driver.Ceva
+{
+    /// <summary>
+    /// The <c>HogpdReportCfm</c> class represents the Get/Set value Report confirmation value.
+    /// </summary>
+    public class HogpdReportCfm
+    {
+        #region Instance Properties
+
+        /// <summary>
+        /// Connection index.
+        /// </summary>
+        public byte Conidx { get; private set; }
+
+        /// <summary>
+        /// Operation.
+        /// </summary>
+        public byte Operation { get; private set; }
+
+        /// <summary>
+        /// Status.
+        /// </summary>
+        public byte Status { get; private set; }
+
+        /// <summary>
+        /// Report information.
+        /// </summary>
+        public HogpdReportInfo Report { get; private set; }
+
+        #endregion
+
+        #region Instance Methods
+
+        /// <summary>
+        /// Constructor of the <c>HogpdReportCfm</c> class from a byte array.
+        /// </summary>
+        /// <param name="data">Byte array to read from.</param>
+        /// <param name="offset">Byte offset in the byte array of the data to decode.</param>
+        public HogpdReportCfm(byte[] data, ref int offset)
+        {
+            // Align the position in the array
+            offset = (offset + sizeof(byte) - 1) / sizeof(byte) * sizeof(byte);
+            // Retrieve Conidx parameter
+            Conidx = Utility.ReadUInt8(data, offset);
+            // Update the offset
+            offset += sizeof(byte);
+            // Align the position in the array
+            offset = (offset + sizeof(byte) - 1) / sizeof(byte) * sizeof(byte);
+            // Retrieve Operation parameter
+            Operation = Utility.ReadUInt8(data, offset);
+            // Update the offset
+            offset += sizeof(byte);
+            // Align the position in the array
+            offset = (offset + sizeof(byte) - 1) / sizeof(byte) * sizeof(byte);
+            // Retrieve Status parameter
+            Status = Utility.ReadUInt8(data, offset);
+            // Update the offset
+            offset += sizeof(byte);
+            // Align the position in the array
+            offset = (offset + HogpdReportInfo.Alignment - 1) / HogpdReportInfo.Alignment * HogpdReportInfo.Alignment;
+            // Retrieve Report parameter
+            Report = new HogpdReportInfo(data, ref offset);
+        }
+
+        #endregion
+    }
+}

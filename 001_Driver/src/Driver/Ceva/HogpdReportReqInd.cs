@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+
+namespace BriraVo.RSL10.Driver.Ceva
+{
+    /// <summary>
+    /// The <c>HogpdReportReqInd</c> class represents a Get/Set value Report request indication value.
+    /// </summary>
+    public class HogpdReportReqInd
+    {
+        #region Instance Properties
+
+        /// <summary>
+        /// Connection index.
+        /// </summary>
+        public byte Conidx { get; private set; }
+
+        /// <summary>
+        /// Operation.
+        /// </summary>
+        public byte Operation { get; private set; }
+
+        /// <summary>
+        /// Report information.
+        /// </summary>
+        public HogpdReportInfo Report { get; private set; }
+
+        #endregion
+
+        #region Instance Methods
+
+        /// <summary>
+        /// Constructor of the <c>HogpdReportReqInd</c> class from a byte array.
+        /// </summary>
+        /// <param name="data">Byte array to read from.</param>
+        /// <param name="offset">Byte offset in the byte array of the data to decode.</param>
+        public HogpdReportReqInd(byte[] data, ref int offset)
+        {
+            // Align the position in the array
+            offset = (offset + sizeof(byte) - 1) / sizeof(byte) * sizeof(byte);
+            // Retrieve Conidx parameter
+            Conidx = Utility.ReadUInt8(data, offset);
+            // Update the offset
+            offset += sizeof(byte);
+            // Align the position in the array
+            offset = (offset + sizeof(byte) - 1) / sizeof(byte) * sizeof(byte);
+            // Retrieve Operation parameter
+            Operation = Utility.ReadUInt8(data, offset);
+            // Update the offset
+            offset += sizeof(byte);
+            // Align the position in the array
+            offset = (offset + HogpdReportInfo.Alignment - 1) / HogpdReportInfo.Alignment * HogpdReportInfo.Alignment;
+            // Retrieve Report parameter
+            Report = new HogpdReportInfo(data, ref offset);
+        }
+
+        #endregion
+    }
+}

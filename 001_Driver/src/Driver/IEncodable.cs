@@ -1,0 +1,7 @@
+namespace BriraVo.RSL10.Driver
+{
+    public interface IEncodable
+    {
+        DataBlock Encode();
+    }
+}

@@ -1,0 +1,213 @@
+namespace BriraVo.RSL10.Driver.Ceva
+{
+    /// <summary>
+    /// Defines the possible L2C_CO operations.
+    /// </summary>
+    public enum L2ccOperation
+    {
+        L2CC_NO_OP = 0,                                          //Invalid operation
+        L2CC_LECB_CONNECT = 1,                                   //1
+        L2CC_LECB_DISCONNECT = 2,                                //2
+        L2CC_LECB_CREDIT_ADD = 3,                                //3
+        L2CC_LECB_SDU_SEND = 4,                                  //4
+        L2CC_DBG_PDU_SEND = 5,                                   //5
+        L2CC_PDU_SEND = 6,                                       //6
+    };
+
+    /// <summary>
+    /// Defines the possible Scan Filter Parameter Policy.
+    /// </summary>
+    public enum ScanFilterPolicy
+    {
+        SCAN_ALLOW_ADV_ALL = 0,                           //Accept all advertising packets
+        SCAN_ALLOW_ADV_WLST = 1,                          //Accept advertising packets from devices where the advertiser's address is listed in the White List
+    };
+
+    /// <summary>
+    /// Defines the possible duplicate Filter Policy.
+    /// </summary>
+    public enum ScanDupFilterPolicy
+    {
+        SCAN_FILT_DUPLIC_DIS = 0,                         //Duplicate filtering disabled
+        SCAN_FILT_DUPLIC_EN = 1,                          //Duplicate filtering enabled
+    };
+
+    /// <summary>
+    /// Defines the possible HCI error codes.
+    /// </summary>
+    public enum HostStackErrorCode
+    {
+        GAP_ERR_NO_ERROR = 0x00,
+        ATT_ERR_INVALID_HANDLE = 0x01,
+        ATT_ERR_READ_NOT_PERMITTED = 0x02,
+        ATT_ERR_WRITE_NOT_PERMITTED = 0x03,
+        ATT_ERR_INVALID_PDU = 0x04,
+        ATT_ERR_INSUFF_AUTHEN = 0x05,
+        ATT_ERR_REQUEST_NOT_SUPPORTED = 0x06,
+        ATT_ERR_INVALID_OFFSET = 0x07,
+        ATT_ERR_INSUFF_AUTHOR = 0x08,
+        ATT_ERR_PREPARE_QUEUE_FULL = 0x09,
+        ATT_ERR_ATTRIBUTE_NOT_FOUND = 0x0A,
+        ATT_ERR_ATTRIBUTE_NOT_LONG = 0x0B,
+        ATT_ERR_INSUFF_ENC_KEY_SIZE = 0x0C,
+        ATT_ERR_INVALID_ATTRIBUTE_VAL_LEN = 0x0D,
+        ATT_ERR_UNLIKELY_ERR = 0x0E,
+        ATT_ERR_INSUFF_ENC = 0x0F,
+        ATT_UNSUPP_GRP_TYPE = 0x10,
+        ATT_INSUFF_RESOURCE = 0x11,
+        ATT_ERR_APP_ERROR = 0x80,
+
+        L2C_ERR_CONNECTION_LOST = 0x30,
+        L2C_ERR_INVALID_MTU_EXCEED = 0x31,
+        L2C_ERR_INVALID_MPS_EXCEED = 0x32,
+        L2C_ERR_INVALID_CID = 0x33,
+        L2C_ERR_INVALID_PDU = 0x34,
+        L2C_ERR_NO_RES_AVAIL = 0x35,
+        L2C_ERR_INSUFF_AUTHEN = 0x36,
+        L2C_ERR_INSUFF_AUTHOR = 0x37,
+        L2C_ERR_INSUFF_ENC_KEY_SIZE = 0x38,
+        L2C_ERR_INSUFF_ENC = 0x39,
+        L2C_ERR_LEPSM_NOT_SUPP = 0x3A,
+        L2C_ERR_INSUFF_CREDIT = 0x3B,
+        L2C_ERR_NOT_UNDERSTOOD = 0x3C,
+        L2C_ERR_CREDIT_ERROR = 0x3D,
+
+        GAP_ERR_INVALID_PARAM = 0x40,
+        GAP_ERR_PROTOCOL_PROBLEM = 0x41,
+        GAP_ERR_NOT_SUPPORTED = 0x42,
+        GAP_ERR_COMMAND_DISALLOWED = 0x43,
+        GAP_ERR_CANCELED = 0x44,
+        GAP_ERR_TIMEOUT = 0x45,
+        GAP_ERR_DISCONNECTED = 0x46,
+        GAP_ERR_NOT_FOUND = 0x47,
+        GAP_ERR_REJECTED = 0x48,
+        GAP_ERR_PRIVACY_CFG_PB = 0x49,
+        GAP_ERR_ADV_DATA_INVALID = 0x4A,
+        GAP_ERR_INSUFF_RESOURCES = 0x4B,
+        GAP_ERR_UNEXPECTED = 0x4C,
+        GAP_ERR_MISMATCH = 0x4D,
+
+        GATT_ERR_INVALID_ATT_LEN = 0x50,
+        GATT_ERR_INVALID_TYPE_IN_SVC_SEARCH = 0x51,
+        GATT_ERR_WRITE = 0x52,
+        GATT_ERR_SIGNED_WRITE = 0x53,
+        GATT_ERR_ATT_CLIENT_MISSING = 0x54,
+        GATT_ERR_ATT_SERVER_MISSING = 0x55,
+        GATT_ERR_INVALID_PERM = 0x56,
+
+        SMP_ERROR_LOC_PASSKEY_ENTRY_FAILED = 0x61,
+        SMP_ERROR_LOC_OOB_NOT_AVAILABLE = 0x62,
+        SMP_ERROR_LOC_AUTH_REQ = 0x63,
+        SMP_ERROR_LOC_CONF_VAL_FAILED = 0x64,
+        SMP_ERROR_LOC_PAIRING_NOT_SUPP = 0x65,
+        SMP_ERROR_LOC_ENC_KEY_SIZE = 0x66,
+        SMP_ERROR_LOC_CMD_NOT_SUPPORTED = 0x67,
+        SMP_ERROR_LOC_UNSPECIFIED_REASON = 0x68,
+        SMP_ERROR_LOC_REPEATED_ATTEMPTS = 0x69,
+        SMP_ERROR_LOC_INVALID_PARAM = 0x6A,
+        SMP_ERROR_LOC_DHKEY_CHECK_FAILED = 0x6B,
+        SMP_ERROR_LOC_NUMERIC_COMPARISON_FAILED = 0x6C,
+        SMP_ERROR_LOC_BREDR_PAIRING_IN_PROGRESS = 0x6D,
+        SMP_ERROR_LOC_CROSS_TRANSPORT_KEY_GENERATION_NOT_ALLOWED = 0x6E,
+
+        SMP_ERROR_REM_PASSKEY_ENTRY_FAILED = 0x71,
+        SMP_ERROR_REM_OOB_NOT_AVAILABLE = 0x72,
+        SMP_ERROR_REM_AUTH_REQ = 0x73,
+        SMP_ERROR_REM_CONF_VAL_FAILED = 0x74,
+        SMP_ERROR_REM_PAIRING_NOT_SUPP = 0x75,
+        SMP_ERROR_REM_ENC_KEY_SIZE = 0x76,
+        SMP_ERROR_REM_CMD_NOT_SUPPORTED = 0x77,
+        SMP_ERROR_REM_UNSPECIFIED_REASON = 0x78,
+        SMP_ERROR_REM_REPEATED_ATTEMPTS = 0x79,
+        SMP_ERROR_REM_INVALID_PARAM = 0x7A,
+        SMP_ERROR_REM_DHKEY_CHECK_FAILED = 0x7B,
+        SMP_ERROR_REM_NUMERIC_COMPARISON_FAILED = 0x7C,
+        SMP_ERROR_REM_BREDR_PAIRING_IN_PROGRESS = 0x7D,
+        SMP_ERROR_REM_CROSS_TRANSPORT_KEY_GENERATION_NOT_ALLOWED = 0x7E,
+
+        SMP_ERROR_ADDR_RESOLV_FAIL = 0xD0,
+        SMP_ERROR_SIGN_VERIF_FAIL = 0xD1,
+        SMP_ERROR_ENC_KEY_MISSING = 0xD2,
+        SMP_ERROR_ENC_NOT_SUPPORTED = 0xD3,
+        SMP_ERROR_ENC_TIMEOUT = 0xD4,
+
+        PRF_APP_ERROR = 0x80,
+        PRF_ERR_INVALID_PARAM = 0x81,
+        PRF_ERR_INEXISTENT_HDL = 0x82,
+        PRF_ERR_STOP_DISC_CHAR_MISSING = 0x83,
+        PRF_ERR_MULTIPLE_SVC = 0x84,
+        PRF_ERR_STOP_DISC_WRONG_CHAR_PROP = 0x85,
+        PRF_ERR_MULTIPLE_CHAR = 0x86,
+        PRF_ERR_NOT_WRITABLE = 0x87,
+        PRF_ERR_NOT_READABLE = 0x88,
+        PRF_ERR_REQ_DISALLOWED = 0x89,
+        PRF_ERR_NTF_DISABLED = 0x8A,
+        PRF_ERR_IND_DISABLED = 0x8B,
+        PRF_ERR_FEATURE_NOT_SUPPORTED = 0x8C,
+        PRF_ERR_UNEXPECTED_LEN = 0x8D,
+        PRF_ERR_DISCONNECTED = 0x8E,
+        PRF_ERR_PROC_TIMEOUT = 0x8F,
+        PRF_CCCD_IMPR_CONFIGURED = 0xFD,
+        PRF_PROC_IN_PROGRESS = 0xFE,
+        PRF_OUT_OF_RANGE = 0xFF,
+
+        LL_ERR_UNKNOWN_HCI_COMMAND = 0x91,
+        LL_ERR_UNKNOWN_CONNECTION_ID = 0x92,
+        LL_ERR_HARDWARE_FAILURE = 0x93,
+        LL_ERR_PAGE_TIMEOUT = 0x94,
+        LL_ERR_AUTH_FAILURE = 0x95,
+        LL_ERR_PIN_MISSING = 0x96,
+        LL_ERR_MEMORY_CAPA_EXCEED = 0x97,
+        LL_ERR_CON_TIMEOUT = 0x98,
+        LL_ERR_CON_LIMIT_EXCEED = 0x99,
+        LL_ERR_SYNC_CON_LIMIT_DEV_EXCEED = 0x9A,
+        LL_ERR_ACL_CON_EXISTS = 0x9B,
+        LL_ERR_COMMAND_DISALLOWED = 0x9C,
+        LL_ERR_CONN_REJ_LIMITED_RESOURCES = 0x9D,
+        LL_ERR_CONN_REJ_SECURITY_REASONS = 0x9E,
+        LL_ERR_CONN_REJ_UNACCEPTABLE_BDADDR = 0x9F,
+        LL_ERR_CONN_ACCEPT_TIMEOUT_EXCEED = 0xA0,
+        LL_ERR_UNSUPPORTED = 0xA1,
+        LL_ERR_INVALID_HCI_PARAM = 0xA2,
+        LL_ERR_REMOTE_USER_TERM_CON = 0xA3,
+        LL_ERR_REMOTE_DEV_TERM_LOW_RESOURCES = 0xA4,
+        LL_ERR_REMOTE_DEV_POWER_OFF = 0xA5,
+        LL_ERR_CON_TERM_BY_LOCAL_HOST = 0xA6,
+        LL_ERR_REPEATED_ATTEMPTS = 0xA7,
+        LL_ERR_PAIRING_NOT_ALLOWED = 0xA8,
+        LL_ERR_UNKNOWN_LMP_PDU = 0xA9,
+        LL_ERR_UNSUPPORTED_REMOTE_FEATURE = 0xAA,
+        LL_ERR_SCO_OFFSET_REJECTED = 0xAB,
+        LL_ERR_SCO_INTERVAL_REJECTED = 0xAC,
+        LL_ERR_SCO_AIR_MODE_REJECTED = 0xAD,
+        LL_ERR_INVALID_LMP_PARAM = 0xAE,
+        LL_ERR_UNSPECIFIED_ERROR = 0xAF,
+        LL_ERR_UNSUPPORTED_LMP_PARAM_VALUE = 0xB0,
+        LL_ERR_ROLE_CHANGE_NOT_ALLOWED = 0xB1,
+        LL_ERR_LMP_RSP_TIMEOUT = 0xB2,
+        LL_ERR_LMP_COLLISION = 0xB3,
+        LL_ERR_LMP_PDU_NOT_ALLOWED = 0xB4,
+        LL_ERR_ENC_MODE_NOT_ACCEPT = 0xB5,
+        LL_ERR_LINK_KEY_CANT_CHANGE = 0xB6,
+        LL_ERR_QOS_NOT_SUPPORTED = 0xB7,
+        LL_ERR_INSTANT_PASSED = 0xB8,
+        LL_ERR_PAIRING_WITH_UNIT_KEY_NOT_SUP = 0xB9,
+        LL_ERR_DIFF_TRANSACTION_COLLISION = 0xBA,
+        LL_ERR_QOS_UNACCEPTABLE_PARAM = 0xBC,
+        LL_ERR_QOS_REJECTED = 0xBD,
+        LL_ERR_CHANNEL_CLASS_NOT_SUP = 0xBE,
+        LL_ERR_INSUFFICIENT_SECURITY = 0xBF,
+        LL_ERR_PARAM_OUT_OF_MAND_RANGE = 0xC0,
+        LL_ERR_ROLE_SWITCH_PEND = 0xC2,
+        LL_ERR_RESERVED_SLOT_VIOLATION = 0xC4,
+        LL_ERR_ROLE_SWITCH_FAIL = 0xC5,
+        LL_ERR_EIR_TOO_LARGE = 0xC6,
+        LL_ERR_SP_NOT_SUPPORTED_HOST = 0xC7,
+        LL_ERR_HOST_BUSY_PAIRING = 0xC8,
+        LL_ERR_CONTROLLER_BUSY = 0xCA,
+        LL_ERR_UNACCEPTABLE_CONN_INT = 0xCB,
+        LL_ERR_DIRECT_ADV_TO = 0xCC,
+        LL_ERR_TERMINATED_MIC_FAILURE = 0xCD,
+        LL_ERR_CONN_FAILED_TO_BE_EST = 0xCE
+    };
+}

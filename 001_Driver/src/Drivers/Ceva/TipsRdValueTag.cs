@@ -1,0 +1,197 @@
+namespace BriraVo.RSL10.Driver.Ceva
+{
+  /// <summary>
+  /// Current Time Service - Read Value Tag
+  /// </summary>
+  public class TipsRdValueTag : IEncodable
+  {
+    public TipCurrTime CurrTime
+    {
+      get;
+      private set;
+    }
+    
+    public TipLocTimeInfo LocTimeInfo
+    {
+      get;
+      private set;
+    }
+    
+    public TipRefTimeInfo RefTimeInfo
+    {
+      get;
+      private set;
+    }
+    
+    public TipTimeWithDst TimeWithDst
+    {
+      get;
+      private set;
+    }
+    
+    public TipTimeUpdState TimeUpdState
+    {
+      get;
+      private set;
+    }
+    
+    private enum UsedVariable
+    {
+      CurrTime,
+      LocTimeInfo,
+      RefTimeInfo,
+      TimeWithDst,
+      TimeUpdState,
+    }
+    private UsedVariable usedVariable;
+    
+    public TipsRdValueTag(TipCurrTime currTime
+)
+    {
+      this.usedVariable = UsedVariable.CurrTime;
+      this.CurrTime = currTime;
+      this.LocTimeInfo = null;
+      this.RefTimeInfo = null;
+      this.TimeWithDst = null;
+      this.TimeUpdState = null;
+    }
+    
+    public TipsRdValueTag(TipLocTimeInfo locTimeInfo
+)
+    {
+      this.usedVariable = UsedVariable.LocTimeInfo;
+      this.LocTimeInfo = locTimeInfo;
+      this.CurrTime = null;
+      this.RefTimeInfo = null;
+      this.TimeWithDst = null;
+      this.TimeUpdState = null;
+    }
+    
+    public TipsRdValueTag(TipRefTimeInfo refTimeInfo
+)
+    {
+      this.usedVariable = UsedVariable.RefTimeInfo;
+      this.RefTimeInfo = refTimeInfo;
+      this.CurrTime = null;
+      this.LocTimeInfo = null;
+      this.TimeWithDst = null;
+      this.TimeUpdState = null;
+    }
+    
+    public TipsRdValueTag(TipTimeWithDst timeWithDst
+)
+    {
+      this.usedVariable = UsedVariable.TimeWithDst;
+      this.TimeWithDst = timeWithDst;
+      this.CurrTime = null;
+      this.LocTimeInfo = null;
+      this.RefTimeInfo = null;
+      this.TimeUpdState = null;
+    }
+    
+    public TipsRdValueTag(TipTimeUpdState timeUpdState
+)
+    {
+      this.usedVariable = UsedVariable.TimeUpdState;
+      this.TimeUpdState = timeUpdState;
+      this.CurrTime = null;
+      this.LocTimeInfo = null;
+      this.RefTimeInfo = null;
+      this.TimeWithDst = null;
+    }
+    
+    public TipsRdValueTag(byte[] data, ref int offset)
+    {
+      try
+      {
+        // read currTime
+        int offset8 = offset;
+        this.CurrTime = new TipCurrTime(data, ref offset8);
+      }
+      catch
+      {
+      }
+      
+      try
+      {
+        // read locTimeInfo
+        int offset9 = offset;
+        this.LocTimeInfo = new TipLocTimeInfo(data, ref offset9);
+      }
+      catch
+      {
+      }
+      
+      try
+      {
+        // read refTimeInfo
+        int offset10 = offset;
+        this.RefTimeInfo = new TipRefTimeInfo(data, ref offset10);
+      }
+      catch
+      {
+      }
+      
+      try
+      {
+        // read timeWithDst
+        int offset11 = offset;
+        this.TimeWithDst = new TipTimeWithDst(data, ref offset11);
+      }
+      catch
+      {
+      }
+      
+      try
+      {
+        // read timeUpdState
+        int offset12 = offset;
+        this.TimeUpdState = new TipTimeUpdState(data, ref offset12);
+      }
+      catch
+      {
+      }
+    }      
+    
+    /// <inheritdoc />
+    public DataBlock Encode()
+    {
+      DataBlock data = new DataBlock();
+      DataBlock sub = new DataBlock();
+      switch(this.usedVariable)
+      {
+        case UsedVariable.CurrTime:
+          sub = CurrTime.Encode();          
+          break;
+        case UsedVariable.LocTimeInfo:
+          sub = LocTimeInfo.Encode();          
+          break;
+        case UsedVariable.RefTimeInfo:
+          sub = RefTimeInfo.Encode();          
+          break;
+        case UsedVariable.TimeWithDst:
+          sub = TimeWithDst.Encode();          
+          break;
+        case UsedVariable.TimeUpdState:
+          sub = TimeUpdState.Encode();          
+          break;
+      }
+      data.Add(sub);      
+      // padding up to alignment
+      for (int byteCounter = sub.Count; byteCounter < 0; byteCounter++)
+      {
+        data.Add((byte)0);
+      }
+      // return data
+      return data;
+    }
+    
+    public static int Alignment
+    {
+      get
+      {
+        return 2;
+      }
+    }
+  }
+}

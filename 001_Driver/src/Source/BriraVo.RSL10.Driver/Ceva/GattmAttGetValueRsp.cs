@@ -1,0 +1,63 @@
+namespace BriraVo.RSL10.Driver.Ceva
+{
+    /// <summary>
+    /// Confirmation of the value of an attribute.
+    /// </summary>
+    public class GattmAttGetValueRsp
+    {
+        /// <summary>
+        /// Attribute handle.
+        /// </summary>
+        public ushort Handle
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Attribute length.
+        /// </summary>
+        public ushort Length
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Return Status.
+        /// </summary>
+        public byte Status
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// Attribute value.
+        /// </summary>
+        public ByteArray Value
+        {
+            get;
+            private set;
+        }
+
+        /// <summary>
+        /// ctor
+        /// </summary>
+        /// <param name="data">The aligned data stream to parse.</param>
+        /// <param name="offset">One element shall be Alignment aligned.</param>
+        /// <returns>Parsed object.</returns>
+        public GattmAttGetValueRsp(byte[] data, ref int offset)
+        {
+            offset = ((offset + /*handle*/ 2 - 1) / /*handle*/ 2) * /*handle*/ 2; /* Align start position to next alignment.*/
+            Handle = Utility.ReadUInt16LittleEndian(data, offset);
+            offset += /*handle*/ 2;
+            offset = ((offset + /*length*/ 2 - 1) / /*length*/ 2) * /*length*/ 2; /* Align start position to next alignment.*/
+            Length = Utility.ReadUInt16LittleEndian(data, offset);
+            offset += /*length*/ 2;
+            Status = Utility.ReadUInt8(data, offset++);
+            offset = ((offset + ByteArray.Alignment - 1) / ByteArray.Alignment) * ByteArray.Alignment; /* Align start position to next alignment.*/
+            Value = new ByteArray(data, ref offset);
+        }
+    }
+}

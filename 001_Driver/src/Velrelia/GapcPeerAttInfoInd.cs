@@ -1,0 +1,33 @@
+namespace BriraVo.RSL10.Driver.Velrelia
+{
+    public class GapcPeerAttInfoInd
+    {
+        public GapcOperation Req {
+            get;
+            private set;
+        }
+
+        public ushort Handle {
+            get;
+            private set;
+        }
+
+        public GapcDevInfoVal Info {
+            get;
+            private set;
+        }
+
+        public GapcPeerAttInfoInd(byte[] data, ref int offset)
+        {
+
+            this.Req = (BriraVo.RSL10.Driver.Velrelia.GapcOperation)Utility.ReadUInt8(data, offset++);
+            offset = (offset + 1) / 2 * 2;
+            this.Handle = Utility.ReadUInt16LittleEndian(data, offset);
+            offset = offset + 2;
+            offset = (offset + GapcDevInfoVal.Alignment - 1) / GapcDevInfoVal.Alignment * GapcDevInfoVal.Alignment;
+            this.Info = new GapcDevInfoVal(data, ref offset);
+        }
+
+
+    }
+}
