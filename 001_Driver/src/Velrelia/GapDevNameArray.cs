@@ -1,6 +1,6 @@
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapDevNameArray: IEncodable
     {

@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcEncryptCmd: IEncodable
     {
@@ -25,7 +25,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
 
             DataBlock output = new DataBlock();
             output.Add((byte)this.Operation);
-            while (output.Count % BriraVo.RSL10.Driver.Velrelia.GapcLtk.Alignment != 0)
+            while (output.Count % BriraVo.RSL10.Driver.Ceva.GapcLtk.Alignment != 0)
             {
 
                 output.Add((byte)0);

@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcEncryptReqInd
     {
@@ -18,7 +18,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
             offset = (offset + 1) / 2 * 2;
             this.Ediv = Utility.ReadUInt16LittleEndian(data, offset);
             offset = offset + 2;
-            offset = (offset + BriraVo.RSL10.Driver.Velrelia.RandNb.Alignment - 1) / BriraVo.RSL10.Driver.Velrelia.RandNb.Alignment * BriraVo.RSL10.Driver.Velrelia.RandNb.Alignment;
+            offset = (offset + BriraVo.RSL10.Driver.Ceva.RandNb.Alignment - 1) / BriraVo.RSL10.Driver.Ceva.RandNb.Alignment * BriraVo.RSL10.Driver.Ceva.RandNb.Alignment;
             this.RandNb = new RandNb(data, ref offset);
         }
 

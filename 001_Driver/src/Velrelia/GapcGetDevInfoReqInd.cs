@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcGetDevInfoReqInd
     {
@@ -10,7 +10,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
         public GapcGetDevInfoReqInd(byte[] data, ref int offset)
         {
 
-            this.Req = (BriraVo.RSL10.Driver.Velrelia.GapcOperation)Utility.ReadUInt8(data, offset++);
+            this.Req = (BriraVo.RSL10.Driver.Ceva.GapcOperation)Utility.ReadUInt8(data, offset++);
         }
 
 

@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcLePhyInd
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcLtk: IEncodable
     {
@@ -64,7 +64,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
                 output.Add((byte)0);
             }
             output.Add(this.Ediv);
-            while (output.Count % BriraVo.RSL10.Driver.Velrelia.RandNb.Alignment != 0)
+            while (output.Count % BriraVo.RSL10.Driver.Ceva.RandNb.Alignment != 0)
             {
 
                 output.Add((byte)0);

@@ -1,6 +1,6 @@
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcPairing: IEncodable
     {
@@ -55,13 +55,13 @@ namespace BriraVo.RSL10.Driver.Velrelia
         public GapcPairing(byte[] data, ref int offset)
         {
 
-            this.Iocap = (BriraVo.RSL10.Driver.Velrelia.GapIoCap)Utility.ReadUInt8(data, offset++);
-            this.Oob = (BriraVo.RSL10.Driver.Velrelia.GapOob)Utility.ReadUInt8(data, offset++);
-            this.Auth = (BriraVo.RSL10.Driver.Velrelia.GapAuth)Utility.ReadUInt8(data, offset++);
+            this.Iocap = (BriraVo.RSL10.Driver.Ceva.GapIoCap)Utility.ReadUInt8(data, offset++);
+            this.Oob = (BriraVo.RSL10.Driver.Ceva.GapOob)Utility.ReadUInt8(data, offset++);
+            this.Auth = (BriraVo.RSL10.Driver.Ceva.GapAuth)Utility.ReadUInt8(data, offset++);
             this.KeySize = Utility.ReadUInt8(data, offset++);
-            this.IkeyDist = (BriraVo.RSL10.Driver.Velrelia.GapKdist)Utility.ReadUInt8(data, offset++);
-            this.RkeyDist = (BriraVo.RSL10.Driver.Velrelia.GapKdist)Utility.ReadUInt8(data, offset++);
-            this.SecReq = (BriraVo.RSL10.Driver.Velrelia.GapSecReq)Utility.ReadUInt8(data, offset++);
+            this.IkeyDist = (BriraVo.RSL10.Driver.Ceva.GapKdist)Utility.ReadUInt8(data, offset++);
+            this.RkeyDist = (BriraVo.RSL10.Driver.Ceva.GapKdist)Utility.ReadUInt8(data, offset++);
+            this.SecReq = (BriraVo.RSL10.Driver.Ceva.GapSecReq)Utility.ReadUInt8(data, offset++);
         }
 
 

@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcSecurityInd
     {
@@ -10,7 +10,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
         public GapcSecurityInd(byte[] data, ref int offset)
         {
 
-            this.Auth = (BriraVo.RSL10.Driver.Velrelia.GapAuth)Utility.ReadUInt8(data, offset++);
+            this.Auth = (BriraVo.RSL10.Driver.Ceva.GapAuth)Utility.ReadUInt8(data, offset++);
         }
 
 

@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcSetDevInfoReqInd
     {
@@ -15,7 +15,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
         public GapcSetDevInfoReqInd(byte[] data, ref int offset)
         {
 
-            this.Req = (BriraVo.RSL10.Driver.Velrelia.GapcOperation)Utility.ReadUInt8(data, offset++);
+            this.Req = (BriraVo.RSL10.Driver.Ceva.GapcOperation)Utility.ReadUInt8(data, offset++);
             offset = (offset + GapcDevInfoVal.Alignment - 1) / GapcDevInfoVal.Alignment * GapcDevInfoVal.Alignment;
             this.Info = new GapcDevInfoVal(data, ref offset);
         }

@@ -1,4 +1,4 @@
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapcSignInd
     {
@@ -20,7 +20,7 @@ namespace BriraVo.RSL10.Driver.Velrelia
         public GapcSignInd(byte[] data, ref int offset)
         {
 
-            this.Operation = (BriraVo.RSL10.Driver.Velrelia.GapcOperation)Utility.ReadUInt8(data, offset++);
+            this.Operation = (BriraVo.RSL10.Driver.Ceva.GapcOperation)Utility.ReadUInt8(data, offset++);
             offset = (offset + 1) / 2 * 2;
             this.ByteLen = Utility.ReadUInt16LittleEndian(data, offset);
             offset = offset + 2;

@@ -1,6 +1,6 @@
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     public class GapmAdvHost: IEncodable
     {
@@ -55,8 +55,8 @@ namespace BriraVo.RSL10.Driver.Velrelia
         public GapmAdvHost(byte[] data, ref int offset)
         {
 
-            this.Mode = (BriraVo.RSL10.Driver.Velrelia.GapAdvMode)Utility.ReadUInt8(data, offset++);
-            this.AdvFilterPolicy = (BriraVo.RSL10.Driver.Velrelia.AdvFilterPolicy)Utility.ReadUInt8(data, offset++);
+            this.Mode = (BriraVo.RSL10.Driver.Ceva.GapAdvMode)Utility.ReadUInt8(data, offset++);
+            this.AdvFilterPolicy = (BriraVo.RSL10.Driver.Ceva.AdvFilterPolicy)Utility.ReadUInt8(data, offset++);
             this.AdvDataLen = Utility.ReadUInt8(data, offset++);
             offset = (offset + AdvDataArray.Alignment - 1) / AdvDataArray.Alignment * AdvDataArray.Alignment;
             this.AdvData = new AdvDataArray(data, ref offset);

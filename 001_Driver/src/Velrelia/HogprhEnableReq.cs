@@ -1,7 +1,7 @@
 using System;
 using log4net;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /// <summary>
     /// Structure for message HOGPRH_ENABLE_REQ

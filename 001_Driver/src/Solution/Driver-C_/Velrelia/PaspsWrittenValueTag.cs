@@ -9,7 +9,7 @@
  */
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * To be used in Ringer Control Point write and Client Configuration update.

@@ -9,7 +9,7 @@
  */
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * PRF_CHAR_INF

@@ -10,7 +10,7 @@
  */
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * RSCPC_CFG_NTFIND_CMD

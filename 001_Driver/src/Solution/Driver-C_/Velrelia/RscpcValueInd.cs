@@ -9,7 +9,7 @@
  ****************************************************************************************
  */
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * RSCPC_VALUE_IND

@@ -9,7 +9,7 @@
  */
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * To be used in RSC measurement, RSC feature, SC control point, client configuration update indications and

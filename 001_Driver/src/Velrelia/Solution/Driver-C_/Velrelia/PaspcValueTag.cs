@@ -9,7 +9,7 @@
  */
 using System;
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * To be used in Alert Status notification, Alert Status Write, Ringer Setting notification, and Ringer Setting Write responses.

@@ -8,7 +8,7 @@
  ****************************************************************************************
  */
 
-namespace BriraVo.RSL10.Driver.Velrelia
+namespace BriraVo.RSL10.Driver.Ceva
 {
     /*
      * PROXM_RD_REQ
