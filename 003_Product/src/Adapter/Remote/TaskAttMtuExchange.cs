@@ -31,12 +31,12 @@ namespace BriraVo.RSL10.Adapter.Remote
             ConnectionHandle = Peripheral.ConnectionHandle;
 
             Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-            Central.Dongle.TransmitFrame(new Frame(MessageId.GattcCmdReq, new TaskId(TaskType.TaskApp), new TaskId(TaskType.TaskGattc, (byte)ConnectionHandle), new GattcExcMtuCmd(GattcOperation.ExchangeMtu, 0)));
+            Central.Dongle.TransmitFrame(new Frame(MessageId.GATTC_EXC_MTU_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GATTC, (byte)ConnectionHandle), new GattcExcMtuCmd(GattcOperation.GATTC_MTU_EXCH, 0)));
         }
 
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if (args.Frame.SourceTask.Type == TaskType.TaskGapc || args.Frame.SourceTask.Type == TaskType.TaskGattc)
+            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC || args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC)
             {
                 if (args.Frame.SourceTask.Instance != ConnectionHandle)
                     return;
@@ -44,14 +44,14 @@ namespace BriraVo.RSL10.Adapter.Remote
 
             switch (args.Frame.Id)
             {
-                case MessageId.GattcCmpEvt:
+                case MessageId.GATTC_CMP_EVT:
                     GattcCmpEvt gattcCmpEvt = args.Frame.ParameterObject as GattcCmpEvt;
                     if (gattcCmpEvt == null)
                         throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
                     switch (gattcCmpEvt.Operation)
                     {
-                        case GattcOperation.ExchangeMtu:
-                            if (gattcCmpEvt.Status != HostStackErrorCode.Ok)
+                        case GattcOperation.GATTC_MTU_EXCH:
+                            if (gattcCmpEvt.Status != HostStackErrorCode.GAP_ERR_NO_ERROR)
                             {
                                 Completed(Central.HostStackResultToBleResult(gattcCmpEvt.Status));
                             }
@@ -59,7 +59,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                     }
                     break;
 
-                case MessageId.GattcMtuChangedInd:
+                case MessageId.GATTC_MTU_CHANGED_IND:
                     GattcMtuChangedInd gattcMtuChangedInd = args.Frame.ParameterObject as GattcMtuChangedInd;
                     if (gattcMtuChangedInd == null)
                         throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
@@ -68,7 +68,7 @@ namespace BriraVo.RSL10.Adapter.Remote
 
                     break;
 
-                case MessageId.GapcDisconnectInd:
+                case MessageId.GAPC_DISCONNECT_IND:
                     GapcDisconnectInd gapcDisconnectInd = args.Frame.ParameterObject as GapcDisconnectInd;
                     if (gapcDisconnectInd == null)
                         throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));

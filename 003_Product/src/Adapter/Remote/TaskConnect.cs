@@ -31,7 +31,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             gapmCompleted = false;
             gapcConnectionConfirmed = false;
             Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-            Central.Dongle.TransmitFrame(new Frame(MessageId.GapmCancelCmd, new TaskId(TaskType.TaskApp), new TaskId(TaskType.TaskGapm), new GapmCancelCmd(GapmOperationFlags.Cancel)));
+            Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_CANCEL_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmCancelCmd(GapmOperationFlags.GAPM_CANCEL)));
         }
 
         public override bool IsParallelExecutionProhibited(Arendi.BleLibrary.Utility.ITask task)
@@ -49,16 +49,16 @@ namespace BriraVo.RSL10.Adapter.Remote
         {
             switch (args.Frame.Id)
             {
-                case MessageId.GapmCmpEvt:
+                case MessageId.GAPM_CMP_EVT:
                     GapmCmpEvt gapmCmpEvt = args.Frame.ParameterObject as GapmCmpEvt;
                     if (gapmCmpEvt == null)
                         throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
                     switch (gapmCmpEvt.Operation)
                     {
-                        case GapmOperationFlags.Cancel:
-                        case GapmOperationFlags.ScanActive:
-                            Central.Dongle.TransmitFrame(new Frame(MessageId.GapmStartConnectionCmd, new TaskId(TaskType.TaskApp), new TaskId(TaskType.TaskGapm), new GapmStartConnectionCmd(
-                             new GapmAirOperation(GapmOperationFlags.ConnectionDirect, GapmOwnAddrSrc.PublicOrStaticRandomAddr, 0),
+                        case GapmOperationFlags.GAPM_CANCEL:
+                        case GapmOperationFlags.GAPM_SCAN_ACTIVE:
+                            Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_START_CONNECTION_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmStartConnectionCmd(
+                             new GapmAirOperation(GapmOperationFlags.GAPM_CONNECTION_DIRECT, GapmOwnAddrSrc.GAPM_STATIC_ADDR, 0),
                                                 BleConfiguration.ConnectScanInterval,
                                                 BleConfiguration.ConnectScanWindow,
                                                 BleConfiguration.ConnectMinInterval,
@@ -71,8 +71,8 @@ namespace BriraVo.RSL10.Adapter.Remote
                                                 new GapBdaddrArray(new[] { Converter.ConvertAddressToBriraVo(Peripheral.Address) }))));
 
                             break;
-                        case GapmOperationFlags.ConnectionDirect:
-                            if (gapmCmpEvt.Status != HostStackErrorCode.Ok)
+                        case GapmOperationFlags.GAPM_CONNECTION_DIRECT:
+                            if (gapmCmpEvt.Status != HostStackErrorCode.GAP_ERR_NO_ERROR)
                             {
                                 Completed(Central.HostStackResultToBleResult(gapmCmpEvt.Status));
                             }
@@ -83,7 +83,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                     }
                     break;
 
-                case MessageId.GapcConnectionReqInd:
+                case MessageId.GAPC_CONNECTION_REQ_IND:
                     GapcConnectionReqInd gapcConnectionReqInd = args.Frame.ParameterObject as GapcConnectionReqInd;
                     if (gapcConnectionReqInd == null)
                         throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
@@ -97,7 +97,7 @@ namespace BriraVo.RSL10.Adapter.Remote
 
                     Local.BondManager BondManager = (Local.BondManager)this.Central.BondManager;
 
-                    Driver.Ceva.GapAuth authReqs = Driver.Ceva.GapAuth.No;
+                    Driver.Ceva.GapAuth authReqs = Driver.Ceva.GapAuth.GAP_AUTH_REQ_NO_MITM_NO_BOND;
 
                     Bond bond = BondManager.BondSearch(Peripheral.Address);
                     if (bond != null)
@@ -112,9 +112,9 @@ namespace BriraVo.RSL10.Adapter.Remote
 
         private void SendConnectionCfm(ushort connectionHandle, Driver.Ceva.GapAuth auth)
         {
-            Central.Dongle.TransmitFrame(new Frame(MessageId.GapcConnectionCfm,
-                new TaskId(TaskType.TaskApp),
-                new TaskId(TaskType.TaskGapc, (byte)connectionHandle),
+            Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_CONNECTION_CFM,
+                new TaskId(TaskType.TASK_ID_APP),
+                new TaskId(TaskType.TASK_ID_GAPC, (byte)connectionHandle),
                 new GapcConnectionCfm(
                     new GapSecKey(new byte[Driver.Ceva.Constants.GAP_KEY_LEN]), 0,
                     new GapSecKey(new byte[Driver.Ceva.Constants.GAP_KEY_LEN]), 0,
@@ -136,7 +136,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                 case BleResult.AlreadyConnected:
                     break;
                 default:
-                    Central.Dongle.TransmitFrame(new Frame(MessageId.GapmCancelCmd, new TaskId(TaskType.TaskApp), new TaskId(TaskType.TaskGapm), new GapmCancelCmd(GapmOperationFlags.Cancel)));
+                    Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_CANCEL_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmCancelCmd(GapmOperationFlags.GAPM_CANCEL)));
                     break;
             }
         }

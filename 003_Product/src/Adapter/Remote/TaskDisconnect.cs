@@ -19,13 +19,13 @@ namespace BriraVo.RSL10.Adapter.Remote
 
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if (args.Frame.SourceTask.Type == TaskType.TaskGapc || args.Frame.SourceTask.Type == TaskType.TaskGattc)
+            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC || args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC)
             {
                 if (args.Frame.SourceTask.Instance != connectionHandle)
                     return;
             }
 
-            if (args.Frame.Id == MessageId.GapcDisconnectInd)
+            if (args.Frame.Id == MessageId.GAPC_DISCONNECT_IND)
             {
                 GapcDisconnectInd gapcDisconnectInd = args.Frame.ParameterObject as GapcDisconnectInd;
                 if (gapcDisconnectInd == null)
@@ -45,7 +45,7 @@ namespace BriraVo.RSL10.Adapter.Remote
 
             connectionHandle = Peripheral.ConnectionHandle;
             Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-            Central.Dongle.TransmitFrame(new Frame(MessageId.GapcDisconnectCmd, new TaskId(TaskType.TaskApp), new TaskId(TaskType.TaskGapc, (byte)connectionHandle), new GapcDisconnectCmd(GapcOperation.Disconnect, DisconnectionReason.RemoteUserTerminatedConnection)));
+            Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_DISCONNECT_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)connectionHandle), new GapcDisconnectCmd(GapcOperation.GAPC_DISCONNECT, DisconnectionReason.CO_ERROR_REMOTE_USER_TERM_CON)));
         }
 
         public override bool IsParallelExecutionProhibited(Arendi.BleLibrary.Utility.ITask task)

@@ -54,17 +54,17 @@ namespace BriraVo.RSL10.Adapter.Local
       {
         random.GetBytes(sKeyTmpValue);
       }
-      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_SET_DEV_CONFIG_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.GAPM), new GapmSetDevConfigCmd(
+      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_SET_DEV_CONFIG_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmSetDevConfigCmd(
         GapmOperationFlags.GAPM_SET_DEV_CONFIG,
         GapRole.GAP_ROLE_CENTRAL,
         15000,
         new BdAddr(new byte[6]),
         new GapSecKey(sKeyTmpValue),
-        GapmAddrType.GAPM_STATIC_ADDR,
+        GapmAddrType.GAPM_CFG_ADDR_PUBLIC,
         BleConfiguration.SupportLesc ? GapmPairingMode.GAPM_PAIRING_LEGACY | GapmPairingMode.GAPM_PAIRING_SEC_CON : GapmPairingMode.GAPM_PAIRING_LEGACY,
         0,
         0,
-        new GapmAttCfgFlag(GapmWriteAttPerm.GAPM_WRITE_ATT_PERM_NO_AUTH, GapmWriteAttPerm.GAPM_WRITE_ATT_PERM_NO_AUTH, false, true, false),
+        new GapmAttCfgFlag(GapmWriteAttPerm.GAPM_WRITE_NO_AUTH, GapmWriteAttPerm.GAPM_WRITE_NO_AUTH, false, true, false),
         27,
         328,
         BleConfiguration.MaxAttMtu,

@@ -49,7 +49,7 @@ namespace BriraVo.RSL10.Adapter.Local
             {
               case GapmOperationFlags.GAPM_RESET:
                 {
-                  this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_VERSION_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.APP), new AppVersionCmd()));
+                  this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_VERSION_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_APP), new AppVersionCmd()));
                 }
                 break;
               case GapmOperationFlags.GAPM_GET_DEV_BDADDR:
@@ -83,7 +83,7 @@ namespace BriraVo.RSL10.Adapter.Local
             this.InfoDictionary.Add("System Library Version", appVersionResp.SystemLibraryVersion);
             this.InfoDictionary.Add("Chip ID", appVersionResp.RSL10ChipId);
             this.InfoDictionary.Add("ROM Version", appVersionResp.RSL10RomVersion);
-            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_GET_DEV_INFO_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.GAPM), new GapmGetDevInfoCmd(GapmOperationFlags.GAPM_GET_DEV_BDADDR)));
+            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_GET_DEV_INFO_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmGetDevInfoCmd(GapmOperationFlags.GAPM_GET_DEV_BDADDR)));
           }
           break;
         case MessageId.GAPM_DEV_BDADDR_IND:
@@ -106,7 +106,7 @@ namespace BriraVo.RSL10.Adapter.Local
       this.InfoDictionary.Clear();
       this.LocalAddress = null;
       this.Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_RESET_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.GAPM), new byte[] { (byte)GapmOperationFlags.GAPM_RESET }));
+      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_RESET_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new byte[] { (byte)GapmOperationFlags.GAPM_RESET }));
     }
 
 

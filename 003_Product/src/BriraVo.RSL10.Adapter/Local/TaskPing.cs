@@ -34,7 +34,7 @@ namespace BriraVo.RSL10.Adapter.Local
     {
       switch (args.Frame.Id)
       {
-        case MessageId.APP_PINGRESP:
+        case MessageId.APP_PING_RESP:
           {
             if (this.Payload.SequenceEqual(args.Frame.ParameterData))
             {
@@ -53,7 +53,7 @@ namespace BriraVo.RSL10.Adapter.Local
     protected override void Start()
     {
       this.Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-      this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_PINGREQ, new TaskId(TaskType.HOST), new TaskId(TaskType.APP), this.Payload));
+      this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_PING_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_APP), this.Payload));
     }
 
     protected override void Cleanup()

@@ -25,12 +25,12 @@ namespace BriraVo.RSL10.Adapter.Local
     protected override void Start()
     {
       this.Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_START_SCAN_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.GAPM), new GapmStartScanCmd(
-        new GapmAirOperation(GapmOperationFlags.GAPM_SCAN_ACTIVE, GapmOwnAddrSrc.GAPM_LOCAL_ADDR, 0),
+      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_START_SCAN_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmStartScanCmd(
+        new GapmAirOperation(GapmOperationFlags.GAPM_SCAN_ACTIVE, GapmOwnAddrSrc.GAPM_STATIC_ADDR, 0),
         BleConfiguration.SearchScanInterval,
         BleConfiguration.SearchScanWindow,
-        GapScanMode.GAP_SCAN_GENERAL_DISC_MODE,
-        ScanFilterPolicy.SCAN_ACCEPT_ALL,
+        GapScanMode.GAP_GEN_DISCOVERY,
+        ScanFilterPolicy.SCAN_ALLOW_ADV_ALL,
         BleConfiguration.FilterScanDuplicates ? ScanDupFilterPolicy.SCAN_FILT_DUPLIC_EN : ScanDupFilterPolicy.SCAN_FILT_DUPLIC_DIS)
       ));
     }

@@ -25,7 +25,7 @@ namespace BriraVo.RSL10.Adapter.Local
     protected override void Start()
     {
       this.Central.Dongle.FrameReceived += ProtocolHandlerOnFrameReceived;
-      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_CANCEL_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.GAPM), new GapmCancelCmd(GapmOperationFlags.GAPM_CANCEL)));
+      this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPM_CANCEL_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPM), new GapmCancelCmd(GapmOperationFlags.GAPM_CANCEL)));
     }
 
     public override bool IsParallelExecutionProhibited(ITask task)

@@ -33,7 +33,7 @@ namespace BriraVo.RSL10.Adapter.Local
     {
       switch (args.Frame.Id)
       {
-        case MessageId.APP_TXPWR_RESP:
+        case MessageId.APP_TX_PWR_RESP:
           {
             var txPwrResp = args.Frame.ParameterObject as AppTxPwrResp;
             if (txPwrResp == null)
@@ -66,49 +66,49 @@ namespace BriraVo.RSL10.Adapter.Local
         switch (this.TxPower)
         {
           case 6:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_2DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_0DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level6dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten0dBm;
             break;
           case 3:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_1DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_0DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level3dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten0dBm;
             break;
           case 0:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_0DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten0dBm;
             break;
           case -3:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_5DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten3dBm;
             break;
           case -6:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_10DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten6dBm;
             break;
           case -9:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_15DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten9dBm;
             break;
           case -12:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_20DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten12dBm;
             break;
           case -15:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_25DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten15dBm;
             break;
           case -18:
-            pwrLeve = AppTxPwrCmd.TxPowerLevel.TXPWR_0DBM;
-            attLevel = AppTxPwrCmd.TxPowerAtten.TXPWR_ATT_30DB;
+            pwrLeve = AppTxPwrCmd.TxPowerLevel.Level0dBm;
+            attLevel = AppTxPwrCmd.TxPowerAtten.Atten18dBm;
             break;
           default:
             throw new ArgumentOutOfRangeException(nameof(TxPower), "Invalid TX power. Acceptable values are: 6, 3, 0, -3, -6, -9, -12, -15, -18.");
         }
-        this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_TXPWR_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.APP), new AppTxPwrCmd(pwrLeve, attLevel)));
+        this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_TX_PWR_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_APP), new AppTxPwrCmd(pwrLeve, attLevel)));
       }
       else
       {
-        this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_TXPWR_CMD, new TaskId(TaskType.HOST), new TaskId(TaskType.APP), new AppTxPwrCmdV2((byte)this.TxPower)));
+        this.Central.Dongle.TransmitFrame(new Frame(MessageId.APP_TX_PWR_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_APP), new AppTxPwrCmdV2((byte)this.TxPower)));
       }
     }
 

@@ -209,20 +209,20 @@ namespace BriraVo.RSL10.Adapter.Local
 		{
 			switch (result)
 			{
-                case HostStackErrorCode.ErrorNoError:
+                case HostStackErrorCode.GAP_ERR_NO_ERROR:
 					return BleResult.Success;
-                case HostStackErrorCode.ErrorNotPermitted:
+                case HostStackErrorCode.GAP_ERR_NOT_SUPPORTED:
 					return BleResult.NotPermitted;
-                case HostStackErrorCode.ErrorParameterInvalid:
+                case HostStackErrorCode.GAP_ERR_INVALID_PARAM:
 					return BleResult.RequestNotSupported;
-                case HostStackErrorCode.ErrorConnectionTimeout:
-                case HostStackErrorCode.ErrorProcedureTimeout:
+                case HostStackErrorCode.LL_ERR_CON_TIMEOUT:
+                case HostStackErrorCode.GAP_ERR_TIMEOUT:
 					return BleResult.UnreachableDevice;
-                case HostStackErrorCode.ErrorStateInvalid:
+                case HostStackErrorCode.GAP_ERR_COMMAND_DISALLOWED:
 		            return BleResult.InvalidState;
-                case HostStackErrorCode.ErrorCanceled:
+                case HostStackErrorCode.GAP_ERR_CANCELED:
 		            return BleResult.Cancelled;
-                case HostStackErrorCode.ErrorRejected:
+                case HostStackErrorCode.GAP_ERR_REJECTED:
 					return BleResult.Failed;
 				default:
 					return BleResult.UnknownError;
@@ -253,7 +253,7 @@ namespace BriraVo.RSL10.Adapter.Local
 			AdvertiseInfoList infos;
 
 			// Check that it is an advertisement or scan response and not a direct packet
-			if (advertisementReport.Report.EvtType == AdvType.DirectInd)
+			if (advertisementReport.Report.EvtType == AdvType.ADV_CONN_DIR)
 			{
 				// Don't parse direct info
 				infos = new AdvertiseInfoList();
@@ -315,8 +315,8 @@ namespace BriraVo.RSL10.Adapter.Local
 			var bluetoothAddress = new BluetoothAddress(advertisementReport.Report.AdvAddr.ArrayInst.Reverse().ToArray(),
 				advertisementReport.Report.AdvAddrType != 0);
 
-			var isUndirected = advertisementReport.Report.EvtType != AdvType.ScannableUndirected &&
-							advertisementReport.Report.EvtType != AdvType.ConnectableUndirected;
+			var isUndirected = advertisementReport.Report.EvtType != AdvType.ADV_DISC_UNDIR &&
+							advertisementReport.Report.EvtType != AdvType.ADV_CONN_UNDIR;
 
 			EventHelper.TriggerEvent(PeripheralDiscovered, this, new PeripheralDiscoveredEventArgs(
 				new Remote.Peripheral(this, bluetoothAddress, name), rssi,
@@ -334,7 +334,7 @@ namespace BriraVo.RSL10.Adapter.Local
 						throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
 					}
 
-					if (gapmCmpEvt.Operation == GapmOperationFlags.Scan & gapmCmpEvt.Status == HostStackErrorCode.ErrorRejected)
+					if (gapmCmpEvt.Operation == GapmOperationFlags.GAPM_SCAN_ACTIVE & gapmCmpEvt.Status == HostStackErrorCode.GAP_ERR_REJECTED)
 					{
 						lock (this)
 						{
@@ -367,9 +367,9 @@ namespace BriraVo.RSL10.Adapter.Local
 					{
 						var newElement = new AdvertiseReportElement(advReportInd.Report);
 
-					    if (newElement.Report.EvtType != AdvType.ScanRsp)
+					    if (newElement.Report.EvtType != AdvType.ADV_SCAN_RESPONSE)
 					    {
-					        if (newElement.Report.EvtType == AdvType.ConnectableUndirected || newElement.Report.EvtType == AdvType.ScannableUndirected)
+					        if (newElement.Report.EvtType == AdvType.ADV_CONN_UNDIR || newElement.Report.EvtType == AdvType.ADV_DISC_UNDIR)
 					        {
 					            HandleAdvertisement(newElement, null);
 					        }

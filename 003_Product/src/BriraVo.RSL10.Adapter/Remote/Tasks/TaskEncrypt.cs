@@ -102,22 +102,22 @@ namespace BriraVo.RSL10.Adapter.Remote
                     {
                         case GapcBond.GAPC_PAIRING_REQ:
                         case GapcBond.GAPC_PAIRING_RSP:
-                        case GapcBond.GAPC_BOND_REQ:
-                        case GapcBond.GAPC_BOND_FAIL:
+                        case GapcBond.GAPC_PAIRING_SUCCEED:
+                        case GapcBond.GAPC_PAIRING_FAILED:
                         case GapcBond.GAPC_IRK_EXCH:
                         case GapcBond.GAPC_REPEATED_ATTEMPT:
                         case GapcBond.GAPC_OOB_EXCH:
                             Log.Debug(string.Format("GAPC_BOND_REQ_IND (Request:{0})", gapcBondReqInd.Request));
                             break;
 
-                        case GapcBond.GAPC_NC_SHOW:
+                        case GapcBond.GAPC_NC_EXCH:
                             Log.Debug(string.Format("Peripheral numeric code display request (Connection:0x{0:X2})", args.Frame.SourceTask.Instance));
 
                             uint passkeyUint32 = BufferAccess.ReadUInt32LittleEndian(gapcBondReqInd.Data.NcData.ArrayInst, 0);
                             string passkeyString = passkeyUint32.ToString();
 
                             passkeyOperation = true;
-                            Peripheral.TriggerOnAuthenticationPasskeyDisplay(passkeyString, comparing: true);
+                            Peripheral.TriggerOnAuthenticationPasskeyDisplay(passkeyString, matchRequest: true);
 
                             // Send confirmation.
                             Central.Dongle.TransmitFrame(new Frame(
@@ -150,7 +150,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                                     string displayPasskey = passkey.ToString("D6");
 
                                     passkeyOperation = true;
-                                    Peripheral.TriggerOnAuthenticationPasskeyDisplay(displayPasskey, comparing: false);
+                                    Peripheral.TriggerOnAuthenticationPasskeyDisplay(displayPasskey, matchRequest: false);
 
                                     // Send confirmation.
                                     Central.Dongle.TransmitFrame(new Frame(
@@ -230,7 +230,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                         case GapcBond.GAPC_TK_EXCH:
                         case GapcBond.GAPC_REPEATED_ATTEMPT:
                         case GapcBond.GAPC_OOB_EXCH:
-                        case GapcBond.GAPC_NC_SHOW:
+                        case GapcBond.GAPC_NC_EXCH:
                             Log.Debug(string.Format("GAPC_BOND_IND (Info:{0})", gapcBondInd.Info));
                             break;
 
@@ -246,13 +246,13 @@ namespace BriraVo.RSL10.Adapter.Remote
                             gapcCsrk = gapcBondInd.Data.Csrk;
                             break;
 
-                        case GapcBond.GAPC_BOND_REQ:
+                        case GapcBond.GAPC_PAIRING_SUCCEED:
                             ResultCode = HostStackErrorCode.GAP_ERR_NO_ERROR;
                             Auth = gapcBondInd.Data.Auth.Info;
                             Log.Debug(string.Format("GAPC_BOND_IND (Info:{0} Auth:{1} LTK Present:{2})", gapcBondInd.Info, gapcBondInd.Data.Auth.Info, gapcBondInd.Data.Auth.LtkPresent));
                             break;
 
-                        case GapcBond.GAPC_BOND_FAIL:
+                        case GapcBond.GAPC_PAIRING_FAILED:
                             ResultCode = gapcBondInd.Data.Reason;
                             Log.Debug(string.Format("GAPC_BOND_IND (Info:{0} Reason:{1})", gapcBondInd.Info, gapcBondInd.Data.Reason));
                             break;
@@ -436,7 +436,7 @@ namespace BriraVo.RSL10.Adapter.Remote
 
             if (result == BleResult.Success)
             {
-                if (((Auth & GapAuth.GAP_AUTH_BOND) == GapAuth.GAP_AUTH_BOND) && 
+                if (((Auth & GapAuth.GAP_AUTH_REQ_NO_MITM_BOND) == GapAuth.GAP_AUTH_REQ_NO_MITM_BOND) && 
                     (gapcIrk != null) && 
                     (gapcLtk != null))
                 {

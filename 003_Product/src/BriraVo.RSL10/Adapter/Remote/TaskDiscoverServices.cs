@@ -100,11 +100,11 @@ namespace BriraVo.RSL10.Adapter.Remote
             // start discovering
             this.Central.Dongle.TransmitFrame(
                 new Frame( 
-                    MessageId.Task_GATT_Request, 
-                    new TaskId( TaskType.GATT ), 
-                    new TaskId( TaskType.GAPC, (byte)this.Peripheral.ConnectionHandle ),
+                    MessageId.GATTC_DISC_CMD, 
+                    new TaskId( TaskType.TASK_ID_APP ), 
+                    new TaskId( TaskType.TASK_ID_GATTC, (byte)this.Peripheral.ConnectionHandle ),
                     new GattcDiscCmd(
-                        GattcOperation.DiscAll,
+                        GattcOperation.GATTC_DISC_ALL_SVC,
                         2,  
                         0,
                         0x0001,
@@ -147,7 +147,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="args"></param>                        
         private void ProtocolHandlerOnFrameReceived(object o, FrameReceivedEventArgs args)
         {
-            if (args.Frame.SourceTask.Type == TaskType.GATTC || args.Frame.SourceTask.Type == TaskType.GAPC)
+            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC || args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC)
             {
                 if (args.Frame.SourceTask.Instance != this.ConnectionHandle)
                 {
@@ -169,7 +169,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                     // transform to BleResult
                     BleResult result = Central.HostStackResultToBleResult(evt.Status);
 
-                    if (evt.Operation == GattcOperation.DiscAll)
+                    if (evt.Operation == GattcOperation.GATTC_DISC_ALL_SVC)
                     {
                         // service discovery ended
                         switch (result)
@@ -196,7 +196,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                                 break;
                         }
                     }
-                    else if (evt.Operation == GattcOperation.DiscAllChar)
+                    else if (evt.Operation == GattcOperation.GATTC_DISC_ALL_CHAR)
                     {
                         // characteristic discovery ended
                         switch (result)
@@ -227,7 +227,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                                 break;
                         }
                     }
-                    else if (evt.Operation == GattcOperation.DiscAllChardesc)
+                    else if (evt.Operation == GattcOperation.GATTC_DISC_DESC_CHAR)
                     {
                         // descriptor discovery ended
                         switch (result)
@@ -440,11 +440,11 @@ namespace BriraVo.RSL10.Adapter.Remote
             TaskBase.Log.Debug(string.Format("Characteristic discovery (Connection:0x{0:X2} StartHandle:0x{1:X4} EndHandle:0x{2:X4})", this.ConnectionHandle, this.Services[this.serviceIndex].StartHandle, this.Services[this.serviceIndex].EndHandle));
             this.Central.Dongle.TransmitFrame(
                 new Frame( 
-                    MessageId.Task_GATT_Request, 
-                    new TaskId( TaskType.GATT ), 
-                    new TaskId( TaskType.GAPC, (byte)Peripheral.ConnectionHandle ),
+                    MessageId.GATTC_DISC_CMD, 
+                    new TaskId( TaskType.TASK_ID_APP ), 
+                    new TaskId( TaskType.TASK_ID_GATTC, (byte)Peripheral.ConnectionHandle ),
                     new GattcDiscCmd(
-                        GattcOperation.DiscAllChar,
+                        GattcOperation.GATTC_DISC_ALL_CHAR,
                         2,  
                         0,
                         this.Services[this.serviceIndex].StartHandle,
@@ -484,11 +484,11 @@ namespace BriraVo.RSL10.Adapter.Remote
                     TaskBase.Log.DebugFormat(string.Format("Descriptor discovery for service {0} (Connection:0x{1:X2} StartHandle:0x{2:X4} EndHandle:0x{3:X4})", this.Services[this.serviceIndex].Uuid, this.ConnectionHandle, this.Services[this.serviceIndex].StartHandle, this.Services[this.serviceIndex].EndHandle));
                     this.Central.Dongle.TransmitFrame(
                         new Frame( 
-                            MessageId.Task_GATT_Request, 
-                            new TaskId( TaskType.GATT ), 
-                            new TaskId( TaskType.GAPC, (byte)this.Peripheral.ConnectionHandle ),
+                            MessageId.GATTC_DISC_CMD, 
+                            new TaskId( TaskType.TASK_ID_APP ), 
+                            new TaskId( TaskType.TASK_ID_GATTC, (byte)this.Peripheral.ConnectionHandle ),
                             new GattcDiscCmd(
-                                GattcOperation.DiscAllChardesc,
+                                GattcOperation.GATTC_DISC_DESC_CHAR,
                                 2,  
                                 0,
                                 this.Services[this.serviceIndex].StartHandle,

@@ -23,6 +23,11 @@ namespace BriraVo.RSL10.Adapter.Remote
         private const string RestrictedExceptionString = "This library is restricted to use with a certain number of services. " +
                       "Please contact Example Vendor Ltd if you wish to have a more open version of this library";
 
+        /// <summary>
+        /// The minimum ATT MTU of BLE.
+        /// </summary>
+        internal const int AttMtuMinimum = 23;
+
         #endregion
         
         #region Private fields

@@ -38,7 +38,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             TaskController.TaskStarted += TaskControllerOnTaskStarted;
             TaskController.TaskCompleted += TaskControllerOnTaskCompleted;
 
-            UpdateBond(MyCentral.BondManager.BondSearch(Address));
+            UpdateBond(((Local.BondManager)MyCentral.BondManager).BondSearch(Address));
         }
 
         #endregion Constructor, terminator
@@ -115,7 +115,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                 return;
             }
 
-            MyCentral.Dongle.TransmitFrame(new Frame(MessageId.GapcBondCfm, new TaskId(TaskType.Manager), new TaskId(TaskType.Gapc, (byte)ConnectionHandle), new GapcBondCfm(GapcBond.TkRecv, 1, new GapcBondCfmData(new GapSecKey(Converter.BuildTkFromPasskey(passkey))))));
+            MyCentral.Dongle.TransmitFrame(new Frame(MessageId.GAPC_BOND_CFM, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)ConnectionHandle), new GapcBondCfm(GapcBond.GAPC_TK_EXCH, 1, new GapcBondCfmData(new GapSecKey(Converter.BuildTkFromPasskey(passkey))))));
         }
 
         #endregion PeripheralBase implementation
@@ -149,9 +149,9 @@ namespace BriraVo.RSL10.Adapter.Remote
         {
             switch (rate)
             {
-                case GapRate.Any: throw new Exception("Phy ANY is not expected as phy");
-                case GapRate.LE1M: return Phy.Le1M;
-                case GapRate.LE2M: return Phy.Le2M;
+                case GapRate.GAP_RATE_ANY: throw new Exception("Phy ANY is not expected as phy");
+                case GapRate.GAP_RATE_LE_1MBPS: return Arendi.BleLibrary.Remote.Phy.Le1M;
+                case GapRate.GAP_RATE_LE_2MBPS: return Arendi.BleLibrary.Remote.Phy.Le2M;
                 default: throw new ArgumentOutOfRangeException("rate", rate, null);
             }
         }
@@ -194,7 +194,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                     OnParameterChanged(taskConnect.Parameter);
                     OnSecurityChanged(new SecuritySet(1, 1));
                     OnDataLengthChanged(new DataLengthSet(27, 27));
-                    OnPhyChanged(new PhySet(Phy.Le1M, Phy.Le1M));
+                    OnPhyChanged(new PhySet(Arendi.BleLibrary.Remote.Phy.Le1M, Arendi.BleLibrary.Remote.Phy.Le1M));
                     OnAttMtuChanged(23);
                     SetState(State.Connected);
                 }
@@ -281,11 +281,11 @@ namespace BriraVo.RSL10.Adapter.Remote
 
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if (args.Frame.SourceTask.Type == TaskType.Gapc && args.Frame.SourceTask.Instance != ConnectionHandle) return;
+            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC && args.Frame.SourceTask.Instance != ConnectionHandle) return;
 
             switch (args.Frame.Id)
             {
-                case MessageId.GapcDisconnectInd:
+                case MessageId.GAPC_DISCONNECT_IND:
                     {
                         GapcDisconnectInd parameter = args.Frame.ParameterObject as GapcDisconnectInd;
                         if (parameter == null) throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
@@ -301,18 +301,18 @@ namespace BriraVo.RSL10.Adapter.Remote
                         break;
                     }
 
-                case MessageId.GapcParamUpdateReqInd:
+                case MessageId.GAPC_PARAM_UPDATE_REQ_IND:
                     {
                         GapcParamUpdateReqInd parameter = args.Frame.ParameterObject as GapcParamUpdateReqInd;
                         if (parameter == null) throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
 
                         Log.Info(string.Format("Connection parameter update request (Connection:0x{0:X2} Min Interval:{1}ms Max Interval:{2}ms Latency:{3} Timeout:{4}ms)", ConnectionHandle, 1.25f * parameter.IntvMin, 1.25f * parameter.IntvMax, parameter.Latency, 10 * parameter.TimeOut));
-                        MyCentral.Dongle.TransmitFrame(new Frame(MessageId.GapcParamUpdateCfm, new TaskId(TaskType.Manager), new TaskId(TaskType.Gapc, (byte)ConnectionHandle), new GapcParamUpdateCfm(1, BleConfiguration.MinConnectionEventLength, BleConfiguration.MaxConnectionEventLength)));
+                        MyCentral.Dongle.TransmitFrame(new Frame(MessageId.GAPC_PARAM_UPDATE_CFM, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)ConnectionHandle), new GapcParamUpdateCfm(1, BleConfiguration.MinConnectionEventLength, BleConfiguration.MaxConnectionEventLength)));
 
                         break;
                     }
 
-                case MessageId.GapcParamUpdatedInd:
+                case MessageId.GAPC_PARAM_UPDATED_IND:
                     {
                         GapcParamUpdatedInd parameter = args.Frame.ParameterObject as GapcParamUpdatedInd;
                         if (parameter == null) throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
@@ -323,7 +323,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                         break;
                     }
 
-                case MessageId.GapcLePktSizeInd:
+                case MessageId.GAPC_LE_PKT_SIZE_IND:
                     {
                         GapcLePktSizeInd parameter = args.Frame.ParameterObject as GapcLePktSizeInd;
                         if (parameter == null) throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
@@ -336,7 +336,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                         break;
                     }
 
-                case MessageId.GattcMtuChangedInd:
+                case MessageId.GATTC_MTU_CHANGED_IND:
                     {
                         GattcMtuChangedInd parameter = args.Frame.ParameterObject as GattcMtuChangedInd;
                         if (parameter == null) throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));
@@ -347,7 +347,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                         break;
                     }
 
-                case MessageId.GapcLePhyInd:
+                case MessageId.GAPC_LE_PHY_IND:
                     {
                         GapcLePhyInd parameter = args.Frame.ParameterObject as GapcLePhyInd;
                         if (parameter == null) throw new Exception(string.Format("Unexpected object type for message {0}", args.Frame.Id));

@@ -38,15 +38,15 @@ namespace BriraVo.RSL10.Adapter
             switch (ioCapabilities)
             {
                 case IoCapabilities.DisplayOnly:
-                    return (GapIoCap)GAP_IO_CAP.GAP_IO_CAP_DISPLAY_ONLY;
+                    return GapIoCap.GAP_IO_CAP_DISPLAY_ONLY;
                 case IoCapabilities.DisplayYesNo:
-                    return (GapIoCap)GAP_IO_CAP.GAP_IO_CAP_DISPLAY_YES_NO;
+                    return GapIoCap.GAP_IO_CAP_DISPLAY_YES_NO;
                 case IoCapabilities.KeyboardOnly:
-                    return (GapIoCap)GAP_IO_CAP.GAP_IO_CAP_KB_ONLY;
+                    return GapIoCap.GAP_IO_CAP_KB_ONLY;
                 case IoCapabilities.NoInputNoOutput:
-                    return (GapIoCap)GAP_IO_CAP.GAP_IO_CAP_NO_INPUT_NO_OUTPUT;
+                    return GapIoCap.GAP_IO_CAP_NO_INPUT_NO_OUTPUT;
                 case IoCapabilities.KeyboardDisplay:
-                    return (GapIoCap)GAP_IO_CAP.GAP_IO_CAP_KB_DISPLAY;
+                    return GapIoCap.GAP_IO_CAP_KB_DISPLAY;
                 default:
                     throw new ArgumentOutOfRangeException(nameof(ioCapabilities), ioCapabilities, null);
             }
@@ -54,8 +54,8 @@ namespace BriraVo.RSL10.Adapter
 
         internal static SecuritySet ConenctionSecurityFromAuth(bool encrypted, GapAuth auth)
         {
-            var mitm = (auth & GapAuth.GAP_MITM_BONDING) == GapAuth.GAP_MITM_BONDING;
-            var sc = (auth & GapAuth.GAP_SEC_CON_BONDING) == GapAuth.GAP_SEC_CON_BONDING;
+            var mitm = (auth & GapAuth.GAP_AUTH_REQ_MITM_NO_BOND) == GapAuth.GAP_AUTH_REQ_MITM_NO_BOND;
+            var sc = (auth & GapAuth.GAP_AUTH_REQ_SEC_CON_NO_MITM_NO_BOND) == GapAuth.GAP_AUTH_REQ_SEC_CON_NO_MITM_NO_BOND;
 
             SecurityLevel securityLevel;
             if (encrypted)

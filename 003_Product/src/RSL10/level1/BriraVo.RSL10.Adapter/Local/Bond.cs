@@ -44,7 +44,7 @@ namespace BriraVo.RSL10.Adapter.Local
         {
             get
             {
-                return (this.Auth & GapAuth.Mitm) != 0;
+                return (this.Auth & GapAuth.GAP_AUTH_REQ_MITM_NO_BOND) != 0;
             }
         }
 
@@ -54,7 +54,7 @@ namespace BriraVo.RSL10.Adapter.Local
         {
             get
             {
-                return (this.Auth & GapAuth.Sc) != 0;
+                return (this.Auth & GapAuth.GAP_AUTH_REQ_SEC_CON_NO_MITM_NO_BOND) != 0;
             }
         }
 

@@ -17,7 +17,7 @@ namespace BriraVo.RSL10.Adapter.Service
     // ReSharper disable once InheritdocConsiderUsage
     public class Characteristic : CharacteristicBase<Peripheral>
     {
-        public override byte[] Value => throw new NotSupportedException();
+        public override byte[] Value => throw new System.NotSupportedException();
 
         public ushort HandleValue { get; private set; }
 
@@ -99,7 +99,7 @@ namespace BriraVo.RSL10.Adapter.Service
         // ReSharper disable once CyclomaticComplexity
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC || args.Frame.SourceTask.Type == TaskType.TASK_ID_GATT)
+            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC || args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC)
             {
                 if (args.Frame.SourceTask.Instance != this.MyPeripheral.ConnectionHandle)
                     return;
@@ -134,7 +134,7 @@ namespace BriraVo.RSL10.Adapter.Service
                     Log.Info($"GATT Indication (Connection:0x{args.Frame.SourceTask.Instance:X2} Handle:0x{this.HandleValue:X2} UUID:{this.Uuid} Value:0x{BinaryString.ToString(indicationData)})");
                     OnIndicationReceived(this, new IndicationReceivedEventArgs(indicationData));
 
-                    var evtCfm = new Frame(MessageId.GATTC_EVENT_CFM, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GATT, args.Frame.SourceTask.Instance), new GattcEventCfm(this.HandleValue));
+                    var evtCfm = new Frame(MessageId.GATTC_EVENT_CFM, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GATTC, args.Frame.SourceTask.Instance), new GattcEventCfm(this.HandleValue));
                     this.MyPeripheral.MyCentral.Dongle.TransmitFrame(evtCfm);
                     break;
             }

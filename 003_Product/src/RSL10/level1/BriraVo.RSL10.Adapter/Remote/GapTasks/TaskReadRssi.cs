@@ -49,7 +49,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="args">A <see cref="FrameReceivedEventArgs"/> instance containing the event data.</param>
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if ((args.Frame.SourceTask.Type == TaskType.TASK_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_GATTC))
+            if ((args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC))
             {
                 if (args.Frame.SourceTask.Instance != this.ConnectionHandle)
                 {
@@ -107,7 +107,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             // Subscribe frame received event
             this.Central.Dongle.FrameReceived += this.ProtocolHandlerOnFrameReceived;
 
-            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_GET_INFO_CMD, new TaskId(TaskType.TASK_APP), new TaskId(TaskType.TASK_GAPC, (byte)this.ConnectionHandle), new GapcGetInfoCmd(GapcOperation.GAPC_GET_CON_RSSI)));
+            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_GET_INFO_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)this.ConnectionHandle), new GapcGetInfoCmd(GapcOperation.GAPC_GET_CON_RSSI)));
         }
 
         /// <summary>

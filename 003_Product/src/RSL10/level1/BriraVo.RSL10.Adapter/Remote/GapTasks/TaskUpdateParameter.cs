@@ -52,7 +52,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="args">A <see cref="FrameReceivedEventArgs"/> instance containing the event data.</param>
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if ((args.Frame.SourceTask.Type == TaskType.TASK_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_GATTC))
+            if ((args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC))
             {
                 if (args.Frame.SourceTask.Instance != this.ConnectionHandle)
                 {
@@ -138,7 +138,7 @@ namespace BriraVo.RSL10.Adapter.Remote
 
             Log.Debug(string.Format("Update connection parameters... ({0})", this.Parameter));
 
-            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_PARAM_UPDATE_CMD, new TaskId(TaskType.TASK_APP), new TaskId(TaskType.TASK_GAPC, (byte)this.ConnectionHandle), new GapcParamUpdateCmd(GapcOperation.GAPC_UPDATE_PARAMS, 0, (ushort)this.Parameter.Interval, (ushort)this.Parameter.Interval, (ushort)this.Parameter.SlaveLatency, (ushort)this.Parameter.SupervisionTimeout, BleConfiguration.MinConnectionEventLength, BleConfiguration.MaxConnectionEventLength)));
+            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_PARAM_UPDATE_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)this.ConnectionHandle), new GapcParamUpdateCmd(GapcOperation.GAPC_UPDATE_PARAMS, 0, (ushort)this.Parameter.Interval, (ushort)this.Parameter.Interval, (ushort)this.Parameter.SlaveLatency, (ushort)this.Parameter.SupervisionTimeout, BleConfiguration.MinConnectionEventLength, BleConfiguration.MaxConnectionEventLength)));
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             // Subscribe frame received event
             this.Central.Dongle.FrameReceived += this.ProtocolHandlerOnFrameReceived;
 
-            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_SET_PHY_CMD, new TaskId(TaskType.TASK_APP), new TaskId(TaskType.TASK_GAPC, (byte)this.ConnectionHandle), new GapcSetPhyCmd(GapcOperation.GAPC_SET_PHY, this.GetGapPhy(this.Phy.Tx), this.GetGapPhy(this.Phy.Rx))));
+            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GAPC_SET_PHY_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)this.ConnectionHandle), new GapcSetPhyCmd(GapcOperation.GAPC_SET_PHY, this.GetGapPhy(this.Phy.Tx), this.GetGapPhy(this.Phy.Rx))));
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="args">A <see cref="FrameReceivedEventArgs"/> instance containing the event data.</param>
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if ((args.Frame.SourceTask.Type == TaskType.TASK_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_GATTC))
+            if ((args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC))
             {
                 if (args.Frame.SourceTask.Instance != this.ConnectionHandle)
                 {
@@ -166,13 +166,13 @@ namespace BriraVo.RSL10.Adapter.Remote
         {
             switch (phy)
             {
-                case Phy.Phy1M:
+                case Arendi.BleLibrary.Remote.Phy.Phy1M:
                     return GapRate.GAP_RATE_LE_1MBPS;
-                case Phy.Phy2M:
+                case Arendi.BleLibrary.Remote.Phy.Phy2M:
                     return GapRate.GAP_RATE_LE_2MBPS;
-                case Phy.PhyCodedS8:
+                case Arendi.BleLibrary.Remote.Phy.PhyCodedS8:
                     throw new Arendi.BleLibrary.NotSupportedException("PHY CodedS8 is not supported");
-                case Phy.PhyCodedS2:
+                case Arendi.BleLibrary.Remote.Phy.PhyCodedS2:
                     throw new Arendi.BleLibrary.NotSupportedException("PHY CodedS2 is not supported");
                 default:
                     throw new ArgumentOutOfRangeException("phy", phy, null);

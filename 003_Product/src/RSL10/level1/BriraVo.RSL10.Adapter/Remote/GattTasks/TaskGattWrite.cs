@@ -68,7 +68,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="args">A <see cref="FrameReceivedEventArgs"/> instance containing the event data.</param>
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if ((args.Frame.SourceTask.Type == TaskType.TASK_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_GATTC))
+            if ((args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC) || (args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC))
             {
                 if (args.Frame.SourceTask.Instance != this.ConnectionHandle)
                 {
@@ -134,7 +134,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             // Subscribe frame received event
             this.Central.Dongle.FrameReceived += this.ProtocolHandlerOnFrameReceived;
 
-            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GATTC_WRITE_CMD, new TaskId(TaskType.TASK_APP), new TaskId(TaskType.TASK_GATTC, (byte)this.ConnectionHandle), new GattcWriteCmd(this.WriteWithoutResponse ? GattcOperation.GATTC_WRITE_NO_RESPONSE : GattcOperation.GATTC_WRITE, 1, 0, this.Handle, 0, (ushort)this.Value.Length, 0, new ByteArray(this.Value))));
+            this.Central.Dongle.TransmitFrame(new Frame(MessageId.GATTC_WRITE_CMD, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GATTC, (byte)this.ConnectionHandle), new GattcWriteCmd(this.WriteWithoutResponse ? GattcOperation.GATTC_WRITE_NO_RESPONSE : GattcOperation.GATTC_WRITE, 1, 0, this.Handle, 0, (ushort)this.Value.Length, 0, new ByteArray(this.Value))));
         }
 
         /// <summary>
