@@ -11,6 +11,16 @@ namespace Arendi.BleLibrary.Local
     {
         IBondManager BondManager { get; }
 
+        IDictionary<string, string> SystemInformation { get; }
+
+        event EventHandler<EventArgs> SystemInformationUpdated;
+
+        event EventHandler<FatalErrorEventArgs> FatalError;
+
+        void SetTxPower(int txPower);
+
+        void StartScan();
+
         void StartScan(Uuid[] uuids);
 
         void StopScan();

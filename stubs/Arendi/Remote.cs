@@ -15,6 +15,8 @@ namespace Arendi.BleLibrary.Remote
 
         string Name { get; }
 
+        BluetoothAddress Address { get; }
+
         State State { get; }
 
         bool IsConnected { get; }
