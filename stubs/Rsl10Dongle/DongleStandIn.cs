@@ -20,6 +20,7 @@ namespace Rsl10Dongle
         private readonly object sendLock = new object();
         private readonly Thread receiveThread;
         private Timer advertising;
+        private bool disposed;
 
         public DongleStandIn()
         {
@@ -84,7 +85,10 @@ namespace Rsl10Dongle
         {
             var frame = new DataBlock { 0x05, (ushort)id, (ushort)TaskType.TASK_ID_APP, new TaskId(source, instance).Value, (ushort)parameters.Length, parameters };
             lock (sendLock)
-                terminal.Stream.Write(frame.ToArray(), 0, frame.Count);
+            {
+                if (!disposed)
+                    terminal.Stream.Write(frame.ToArray(), 0, frame.Count);
+            }
         }
 
         private void Handle(MessageId id, TaskId destination, byte[] p)
@@ -167,6 +171,8 @@ namespace Rsl10Dongle
 
         public void Dispose()
         {
+            lock (sendLock)
+                disposed = true;
             StopAdvertising();
             terminal.Dispose();
         }

@@ -146,7 +146,7 @@ namespace BriraVo.RSL10.Driver
                     }
                 }
             }
-            catch (Exception exception) when (!serialPort.IsOpen || exception is System.IO.IOException || exception is OperationCanceledException)
+            catch (Exception exception) when (!serialPort.IsOpen || exception is System.IO.IOException || exception is ObjectDisposedException || exception is OperationCanceledException)
             {
                 // The port was closed
             }
