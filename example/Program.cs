@@ -3,14 +3,21 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
 using System.Threading;
 using Arendi.BleLibrary;
 using Arendi.BleLibrary.Local;
 using Arendi.BleLibrary.Remote;
+using Arendi.BleLibrary.Service;
+using Arendi.DotNETLibrary.Utility;
 using BriraVo.RSL10.Adapter;
 
 public static class Program
 {
+    private const string CustomServiceUuid = "6e400001-b5a3-f393-e0a9-e50e24dcca9e";
+    private const string CustomWriteUuid = "6e400002-b5a3-f393-e0a9-e50e24dcca9e";
+    private const string CustomIndicateUuid = "6e400003-b5a3-f393-e0a9-e50e24dcca9e";
+
     public static int Main(string[] args)
     {
         if (args.Length < 1)
@@ -44,8 +51,64 @@ public static class Program
         if (peripheral == null)
             return 1;
 
+        UsePeripheral(peripheral);
+
         ((IDisposable)central).Dispose();
         return 0;
+    }
+
+    private static void UsePeripheral(IPeripheral peripheral)
+    {
+        // Job 4: connect
+        peripheral.Connect(10000);
+        Console.WriteLine($"Connected: {peripheral.State}");
+
+        // Job 8: link settings
+        Console.WriteLine($"ATT MTU: {peripheral.ExchangeAttMtu(247)}");
+        peripheral.UpdateDataLength(new DataLengthSet(251, 251));
+        Console.WriteLine($"Data length: {peripheral.DataLength}");
+        peripheral.UpdatePhy(new PhySet(Phy.Le2M, Phy.Le2M));
+        Console.WriteLine($"PHY: {peripheral.Phy}");
+        peripheral.UpdateParameter(new ParameterSet(12, 0, 100));
+        Console.WriteLine($"Connection parameters: {peripheral.Parameter}");
+        Console.WriteLine($"RSSI: {peripheral.ReadRssi(2000)} dBm");
+
+        // Job 5: discover
+        foreach (var service in peripheral.DiscoverServices(15000))
+        {
+            Console.WriteLine($"Service {service.Uuid}");
+            foreach (var characteristic in service.Characteristics)
+                Console.WriteLine($"  Characteristic {characteristic.Uuid} ({characteristic.Property}), descriptors: {string.Join(", ", characteristic.Descriptors.Keys)}");
+        }
+
+        // Job 6: read and write
+        var batteryLevel = peripheral.FindCharacteristic(new Uuid("2A19"));
+        Console.WriteLine($"Battery level: {batteryLevel.ReadData(4000, CancellationToken.None)[0]} %");
+        Console.WriteLine($"Battery level notifications: 0x{BinaryString.ToString(batteryLevel.Descriptors[DescriptorType.ClientCharacteristicConfiguration].ReadData(4000, CancellationToken.None))}");
+        var custom = peripheral.FindService(CustomServiceUuid).GetCharacteristic(CustomWriteUuid);
+        Console.WriteLine($"Custom value: {Encoding.ASCII.GetString(custom.ReadData(4000, CancellationToken.None))}");
+        custom.WriteData(Encoding.ASCII.GetBytes("with response"), WriteType.WithResponse, 4000, CancellationToken.None);
+        Console.WriteLine($"Written with response, read back: {Encoding.ASCII.GetString(custom.ReadData(4000, CancellationToken.None))}");
+        custom.WriteData(Encoding.ASCII.GetBytes("without response"), WriteType.WithoutResponse, 4000, CancellationToken.None);
+        Console.WriteLine($"Written without response, read back: {Encoding.ASCII.GetString(custom.ReadData(4000, CancellationToken.None))}");
+
+        // Job 7: notifications and indications (the peripheral sends back what is written)
+        var arrived = new SemaphoreSlim(0);
+        batteryLevel.NotificationReceived += (sender, e) => { Console.WriteLine($"Notification: {Encoding.ASCII.GetString(e.Data)}"); arrived.Release(); };
+        batteryLevel.ChangeNotification(true, 4000, CancellationToken.None);
+        custom.WriteData(Encoding.ASCII.GetBytes("notify me"), WriteType.WithResponse, 4000, CancellationToken.None);
+        arrived.Wait(2000);
+        batteryLevel.ChangeNotification(false, 4000, CancellationToken.None);
+        var indicating = peripheral.FindService(CustomServiceUuid).GetCharacteristic(CustomIndicateUuid);
+        indicating.IndicationReceived += (sender, e) => { Console.WriteLine($"Indication: {Encoding.ASCII.GetString(e.Data)}"); arrived.Release(); };
+        indicating.ChangeIndication(true, 4000, CancellationToken.None);
+        custom.WriteData(Encoding.ASCII.GetBytes("indicate me"), WriteType.WithResponse, 4000, CancellationToken.None);
+        arrived.Wait(2000);
+        indicating.ChangeIndication(false, 4000, CancellationToken.None);
+
+        // Job 4: disconnect
+        peripheral.Disconnect(3000);
+        Console.WriteLine($"Disconnected: {peripheral.State}");
     }
 
     private static IPeripheral Scan(ICentral central, Uuid[] filter)

@@ -37,6 +37,16 @@ namespace Arendi.BleLibrary.Remote
 
         void UpdateParameter(ParameterSet requestedParameter, int timeout = 2000, CancellationToken cancellationToken = default);
 
+        ParameterSet Parameter { get; }
+
+        DataLengthSet DataLength { get; }
+
+        PhySet Phy { get; }
+
+        int ReadRssi(int timeout, CancellationToken cancellationToken = default);
+
+        void UpdatePhy(PhySet requestedPhy, int timeout = 2000, CancellationToken cancellationToken = default);
+
         IService FindService(string uuid);
 
         ICharacteristic FindCharacteristic(Uuid uuid);

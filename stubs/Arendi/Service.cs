@@ -34,15 +34,22 @@ namespace Arendi.BleLibrary.Service
 
         event EventHandler<NotificationReceivedEventArgs> NotificationReceived;
 
+        event EventHandler<IndicationReceivedEventArgs> IndicationReceived;
+
         byte[] ReadData(int timeout, CancellationToken cancellationToken);
 
         void WriteData(byte[] data, WriteType writeType, int timeout, CancellationToken cancellationToken);
 
         void ChangeNotification(bool enable, int timeout, CancellationToken cancellationToken);
+
+        void ChangeIndication(bool enable, int timeout, CancellationToken cancellationToken);
     }
 
     public interface IDescriptor : IDisposable
     {
+        byte[] ReadData(int timeout, CancellationToken cancellationToken);
+
+        void WriteData(byte[] data, int timeout, CancellationToken cancellationToken);
     }
 
     /// <summary>

@@ -1,4 +1,5 @@
-// Stand-in for the RSL10 dongle: the one remote peripheral that the simulated radio reaches.
+// Stand-in for the RSL10 dongle: the one remote peripheral that the simulated radio reaches,
+// with its advertising data, GATT database, connection state and keys.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,6 +10,18 @@ namespace Rsl10Dongle
     public class SimulatedPeripheral
     {
         public const string CustomServiceUuid = "6e400001-b5a3-f393-e0a9-e50e24dcca9e";
+        public const string CustomWriteUuid = "6e400002-b5a3-f393-e0a9-e50e24dcca9e";
+        public const string CustomIndicateUuid = "6e400003-b5a3-f393-e0a9-e50e24dcca9e";
+
+        public const byte Read = 0x02, WriteWithoutResponse = 0x04, Write = 0x08, Notify = 0x10, Indicate = 0x20;
+
+        public SimulatedPeripheral()
+        {
+            AddService(Uuid16(0x180F), (Uuid16(0x2A19), Read | Notify, new byte[] { 87 }));
+            AddService(Uuid128(CustomServiceUuid),
+                (Uuid128(CustomWriteUuid), Read | WriteWithoutResponse | Write, Encoding.ASCII.GetBytes("hello")),
+                (Uuid128(CustomIndicateUuid), Read | Indicate, new byte[0]));
+        }
 
         public string Name { get; set; } = "Sensor";
 
@@ -21,9 +34,90 @@ namespace Rsl10Dongle
 
         public sbyte Rssi { get; set; } = -52;
 
+        /// <summary>
+        /// The largest ATT MTU the peripheral takes.
+        /// </summary>
+        public ushort Mtu { get; set; } = 185;
+
         public List<ushort> ServiceUuids16 { get; } = new List<ushort> { 0x180F };
 
         public List<Guid> ServiceUuids128 { get; } = new List<Guid> { Guid.Parse(CustomServiceUuid) };
+
+        /// <summary>
+        /// The attributes in handle order.
+        /// </summary>
+        public List<GattAttribute> Attributes { get; } = new List<GattAttribute>();
+
+        public bool Connected { get; set; }
+
+        /// <summary>
+        /// The connection parameters the peripheral asks for once connected: interval min, max, latency, timeout.
+        /// </summary>
+        public ushort[] PreferredParameters { get; } = { 24, 40, 0, 400 };
+
+        /// <summary>
+        /// The keys the peripheral distributed when it last bonded: LTK, EDIV, RAND, and the negotiated auth.
+        /// </summary>
+        public byte[] Ltk { get; set; }
+
+        public byte[] Ediv { get; set; }
+
+        public byte[] Rand { get; set; }
+
+        public byte Auth { get; set; }
+
+        public static byte[] Uuid16(ushort uuid) => BitConverter.GetBytes(uuid);
+
+        public static byte[] Uuid128(string uuid) => Guid.Parse(uuid).ToByteArray(true).Reverse().ToArray();
+
+        /// <summary>
+        /// Adds a primary service with its characteristics; a notifying or indicating one gets a client characteristic configuration.
+        /// </summary>
+        public void AddService(byte[] uuid, params (byte[] Uuid, int Properties, byte[] Value)[] characteristics)
+        {
+            var service = Add(Uuid16(0x2800), uuid, null);
+            foreach (var characteristic in characteristics)
+            {
+                ushort valueHandle = (ushort)(Attributes.Count + 2);
+                Add(Uuid16(0x2803), new[] { (byte)characteristic.Properties }.Concat(BitConverter.GetBytes(valueHandle)).Concat(characteristic.Uuid).ToArray(), service);
+                Add(characteristic.Uuid, characteristic.Value, service).Properties = (byte)characteristic.Properties;
+                if ((characteristic.Properties & (Notify | Indicate)) != 0)
+                    Add(Uuid16(0x2902), new byte[2], service);
+            }
+        }
+
+        private GattAttribute Add(byte[] type, byte[] value, GattAttribute service)
+        {
+            var attribute = new GattAttribute((ushort)(Attributes.Count + 1), type, value, service);
+            Attributes.Add(attribute);
+            return attribute;
+        }
+
+        public GattAttribute Find(ushort handle) => Attributes.FirstOrDefault(attribute => attribute.Handle == handle);
+
+        /// <summary>
+        /// The last handle of a service.
+        /// </summary>
+        public ushort EndHandle(GattAttribute service) => Attributes.Last(attribute => attribute.Service == service).Handle;
+
+        /// <summary>
+        /// The client characteristic configuration of a characteristic value, or null.
+        /// </summary>
+        public GattAttribute Configuration(GattAttribute value)
+        {
+            var next = Find((ushort)(value.Handle + 1));
+            return next != null && next.Type.SequenceEqual(Uuid16(0x2902)) ? next : null;
+        }
+
+        /// <summary>
+        /// A new connection: client configurations start switched off.
+        /// </summary>
+        public void Connect()
+        {
+            Connected = true;
+            foreach (var attribute in Attributes.Where(attribute => attribute.Type.SequenceEqual(Uuid16(0x2902))))
+                attribute.Value = new byte[2];
+        }
 
         /// <summary>
         /// The advertisement: complete local name and the service UUID lists.
@@ -53,5 +147,35 @@ namespace Rsl10Dongle
             data.Add(type);
             data.AddRange(value);
         }
+    }
+
+    public class GattAttribute
+    {
+        public GattAttribute(ushort handle, byte[] type, byte[] value, GattAttribute service)
+        {
+            Handle = handle;
+            Type = type;
+            Value = value;
+            Service = service ?? this;
+        }
+
+        public ushort Handle { get; }
+
+        /// <summary>
+        /// The attribute type, a UUID LSB first (2 or 16 bytes).
+        /// </summary>
+        public byte[] Type { get; }
+
+        public byte[] Value { get; set; }
+
+        /// <summary>
+        /// The service declaration the attribute belongs to.
+        /// </summary>
+        public GattAttribute Service { get; }
+
+        /// <summary>
+        /// The properties of a characteristic value.
+        /// </summary>
+        public byte Properties { get; set; }
     }
 }

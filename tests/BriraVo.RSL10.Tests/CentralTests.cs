@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading;
 using Arendi.BleLibrary;
 using Arendi.BleLibrary.Local;
+using Arendi.BleLibrary.Remote;
 using BriraVo.RSL10.Adapter;
 using BriraVo.RSL10.Driver;
 using BriraVo.RSL10.Driver.Ceva;
@@ -23,6 +24,21 @@ namespace BriraVo.RSL10.Tests
             var central = CentralFactory.GetCentral(dongle.PortName, bondFolder ?? Directory.CreateTempSubdirectory().FullName);
             Assert.True(SpinWait.SpinUntil(() => central.SystemInformation.Count > 0, 5000), "no system information");
             return central;
+        }
+
+        /// <summary>
+        /// Scans until the simulated peripheral is discovered.
+        /// </summary>
+        internal static IPeripheral Discover(ICentral central)
+        {
+            var discovered = new BlockingCollection<IPeripheral>();
+            EventHandler<PeripheralDiscoveredEventArgs> handler = (sender, e) => discovered.Add(e.Peripheral);
+            central.PeripheralDiscovered += handler;
+            central.StartScan();
+            Assert.True(discovered.TryTake(out var peripheral, 2000), "nothing discovered");
+            central.StopScan();
+            central.PeripheralDiscovered -= handler;
+            return peripheral;
         }
 
         [Fact]
