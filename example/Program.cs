@@ -52,6 +52,7 @@ public static class Program
             return 1;
 
         UsePeripheral(peripheral);
+        Secure(central, peripheral);
 
         ((IDisposable)central).Dispose();
         return 0;
@@ -109,6 +110,36 @@ public static class Program
         // Job 4: disconnect
         peripheral.Disconnect(3000);
         Console.WriteLine($"Disconnected: {peripheral.State}");
+    }
+
+    private static void Secure(ICentral central, IPeripheral peripheral)
+    {
+        // Job 9: pair and bond, entering the passkey the peripheral displays
+        central.SecurityManager.BondingSupported = true;
+        central.SecurityManager.IoCapabilities = IoCapabilities.KeyboardOnly;
+        peripheral.AuthenticationPasskeyEntry += (sender, e) =>
+        {
+            Console.WriteLine("Enter the passkey the peripheral displays:");
+            peripheral.AuthenticationPasskeyEntryReply(Console.ReadLine());
+        };
+        peripheral.Connect(10000);
+        peripheral.Encrypt(true);
+        Console.WriteLine($"Paired and bonded: {peripheral.Security}");
+        foreach (var bond in central.BondManager.BondList)
+            Console.WriteLine($"Bond: {bond.Title} ({bond.Details})");
+        foreach (var file in Directory.GetFiles(central.BondManager.FolderPath, "*.bond"))
+            Console.WriteLine($"Bond file: {file}");
+        peripheral.Disconnect(3000);
+
+        // Encryption with the stored bond
+        peripheral.Connect(10000);
+        peripheral.Encrypt(true);
+        Console.WriteLine($"Encrypted with the stored bond: {peripheral.Security}");
+        peripheral.Disconnect(3000);
+
+        foreach (var bond in central.BondManager.BondList.ToList())
+            central.BondManager.DeleteBond(bond);
+        Console.WriteLine($"Bonds left: {central.BondManager.BondList.Count()}, bond files left: {Directory.GetFiles(central.BondManager.FolderPath, "*.bond").Length}");
     }
 
     private static IPeripheral Scan(ICentral central, Uuid[] filter)

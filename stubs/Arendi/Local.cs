@@ -11,6 +11,8 @@ namespace Arendi.BleLibrary.Local
     {
         IBondManager BondManager { get; }
 
+        ISecurityManager SecurityManager { get; }
+
         IDictionary<string, string> SystemInformation { get; }
 
         event EventHandler<EventArgs> SystemInformationUpdated;
@@ -30,6 +32,9 @@ namespace Arendi.BleLibrary.Local
 
     public interface IBond
     {
+        string Title { get; }
+
+        string Details { get; }
     }
 
     public interface IBondManager
@@ -41,17 +46,21 @@ namespace Arendi.BleLibrary.Local
         event EventHandler<BondUpdatedEventArgs> BondUpdated;
 
         IEnumerable<IBond> BondList { get; }
+
+        string FolderPath { get; }
+
+        void DeleteBond(IBond bond);
     }
 
     public interface ISecurityManager
     {
-        bool BondingSupported { get; }
+        bool BondingSupported { get; set; }
 
         bool Mitm { get; }
 
         bool Lesc { get; }
 
-        IoCapabilities IoCapabilities { get; }
+        IoCapabilities IoCapabilities { get; set; }
     }
 
     public enum IoCapabilities

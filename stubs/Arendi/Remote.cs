@@ -25,6 +25,8 @@ namespace Arendi.BleLibrary.Remote
 
         event EventHandler<DisconnectedEventArgs> Disconnected;
 
+        event EventHandler<AuthenticationPasskeyEntryEventArgs> AuthenticationPasskeyEntry;
+
         void Connect(int timeout, CancellationToken cancellationToken = default);
 
         void Disconnect(int timeout, CancellationToken cancellationToken = default);
@@ -43,9 +45,15 @@ namespace Arendi.BleLibrary.Remote
 
         PhySet Phy { get; }
 
+        SecuritySet Security { get; }
+
         int ReadRssi(int timeout, CancellationToken cancellationToken = default);
 
         void UpdatePhy(PhySet requestedPhy, int timeout = 2000, CancellationToken cancellationToken = default);
+
+        void Encrypt(bool bonding = true, int timeout = 60000, CancellationToken cancellationToken = default);
+
+        void AuthenticationPasskeyEntryReply(string passkey);
 
         IService FindService(string uuid);
 
