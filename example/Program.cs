@@ -1,16 +1,18 @@
 // The caller's part: opens the RSL10 dongle as an Arendi central and runs the library's jobs.
-// Usage: dotnet run --project example -- <serial port> [bond folder]
+// Usage: dotnet run --project example -- <serial port> [bond folder] [.fota file]
 using System;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
 using Arendi.BleLibrary;
+using Arendi.BleLibrary.Extention;
 using Arendi.BleLibrary.Local;
 using Arendi.BleLibrary.Remote;
 using Arendi.BleLibrary.Service;
 using Arendi.DotNETLibrary.Utility;
 using BriraVo.RSL10.Adapter;
+using BriraVo.RSL10.Fota;
 
 public static class Program
 {
@@ -22,7 +24,7 @@ public static class Program
     {
         if (args.Length < 1)
         {
-            Console.WriteLine("Usage: Example <serial port> [bond folder]");
+            Console.WriteLine("Usage: Example <serial port> [bond folder] [.fota file]");
             return 2;
         }
         string bondFolder = args.Length > 1 ? args[1] : Path.Combine(Path.GetTempPath(), "rsl10-bonds");
@@ -53,6 +55,8 @@ public static class Program
 
         UsePeripheral(peripheral);
         Secure(central, peripheral);
+        if (args.Length > 2)
+            Update(peripheral, args[2]);
 
         ((IDisposable)central).Dispose();
         return 0;
@@ -140,6 +144,32 @@ public static class Program
         foreach (var bond in central.BondManager.BondList.ToList())
             central.BondManager.DeleteBond(bond);
         Console.WriteLine($"Bonds left: {central.BondManager.BondList.Count()}, bond files left: {Directory.GetFiles(central.BondManager.FolderPath, "*.bond").Length}");
+    }
+
+    private static void Update(IPeripheral peripheral, string fotaFile)
+    {
+        // Job 11: update the firmware over the air from a .fota file (job 10 reads it)
+        var file = new FotaFile(fotaFile);
+        Console.WriteLine($"FOTA file: {file.FotaImage.Version} and {file.AppImage.Version}");
+        var controller = new FotaController();
+        FotaUpdateStep? step = null;
+        controller.Progress += (sender, e) =>
+        {
+            if (e.Step != step)
+                Console.WriteLine($"Update step: {e.Step}");
+            step = e.Step;
+        };
+        controller.Completed += (sender, e) => Console.WriteLine($"Update completed: {e.Status}");
+        controller.Update(new EnhancedPeripheral(peripheral), file, new FotaOptions(), CancellationToken.None);
+
+        peripheral.Connect(10000);
+        peripheral.DiscoverServices(15000);
+        foreach (var (name, number) in new[] { ("BLE stack", 4), ("Application", 5) })
+        {
+            var characteristic = peripheral.FindCharacteristic(new Uuid($"b2152466-d6{number:00}-11e8-9f8b-f2801f1b9fd1"));
+            Console.WriteLine($"{name} version: {new FirmwareVersion(characteristic.ReadData(4000, CancellationToken.None))}");
+        }
+        peripheral.Disconnect(3000);
     }
 
     private static IPeripheral Scan(ICentral central, Uuid[] filter)

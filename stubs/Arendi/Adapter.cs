@@ -34,6 +34,19 @@ namespace Arendi.BleLibrary.Extention
     public interface IUpdateProvider
     {
     }
+
+    /// <summary>
+    /// A peripheral handed to an update provider.
+    /// </summary>
+    public class EnhancedPeripheral : IEnhancedPeripheral, IManagedPeripheral
+    {
+        public EnhancedPeripheral(IPeripheral peripheral)
+        {
+            Peripheral = peripheral;
+        }
+
+        public IPeripheral Peripheral { get; }
+    }
 }
 
 namespace Arendi.BleLibrary.Device

@@ -27,6 +27,7 @@ namespace Rsl10Dongle
 
         public DongleStandIn()
         {
+            NewFotaTarget();
             receiveThread = new Thread(Receive) { IsBackground = true, Name = "RSL10 dongle stand-in" };
             receiveThread.Start();
         }
@@ -164,6 +165,11 @@ namespace Rsl10Dongle
                     break;
                 case MessageId.GAPC_DISCONNECT_CMD:
                     Disconnect(0x16);
+                    if (Fota.ReceivedImage != null)
+                    {
+                        peripheral.Apply(Fota.ReceivedImage);
+                        NewFotaTarget();
+                    }
                     break;
                 case MessageId.GAPC_GET_INFO_CMD:
                     if (p[0] == (byte)GapcOperation.GAPC_GET_CON_RSSI)
@@ -219,7 +225,14 @@ namespace Rsl10Dongle
                     if (written != null)
                         written.Value = p.Skip(12).Take(Word(p, 8)).ToArray();
                     Send(MessageId.GATTC_CMP_EVT, TaskType.TASK_ID_GATTC, 0, p[0], written != null ? StatusOk : (byte)HostStackErrorCode.ATT_ERR_INVALID_HANDLE, p[2], p[3]);
-                    if (written != null && written.Properties != 0)
+                    if (written == peripheral.FotaData)
+                        Fota.Write(written.Value);
+                    else if (written == peripheral.FotaEnter && written.Value.SequenceEqual(new byte[] { 1 }))
+                    {
+                        Disconnect((byte)DisconnectionReason.CO_ERROR_REMOTE_USER_TERM_CON);
+                        peripheral.EnterBootloader();
+                    }
+                    else if (written != null && written.Properties != 0)
                         Written(written);
                     break;
                 case MessageId.GATTC_EVENT_CFM:
@@ -236,6 +249,18 @@ namespace Rsl10Dongle
                     Send(MessageId.APP_PING_RESP, TaskType.TASK_ID_APP, 0, p);
                     break;
             }
+        }
+
+        /// <summary>
+        /// The receiving side of a firmware update.
+        /// </summary>
+        public FotaTarget Fota { get; private set; }
+
+        private void NewFotaTarget()
+        {
+            Fota = new FotaTarget(SimulatedPeripheral.DeviceId, data =>
+                Send(MessageId.GATTC_EVENT_IND, TaskType.TASK_ID_GATTC, 0,
+                    new DataBlock { (byte)GattcOperation.GATTC_NOTIFY, 0, (ushort)data.Length, Peripheral.FotaData.Handle, data }.ToArray()));
         }
 
         /// <summary>

@@ -13,14 +13,114 @@ namespace Rsl10Dongle
         public const string CustomWriteUuid = "6e400002-b5a3-f393-e0a9-e50e24dcca9e";
         public const string CustomIndicateUuid = "6e400003-b5a3-f393-e0a9-e50e24dcca9e";
 
+        public const string FotaServiceUuid = "b2152466-d600-11e8-9f8b-f2801f1b9fd1";
+
         public const byte Read = 0x02, WriteWithoutResponse = 0x04, Write = 0x08, Notify = 0x10, Indicate = 0x20;
 
         public SimulatedPeripheral()
         {
-            AddService(Uuid16(0x180F), (Uuid16(0x2A19), Read | Notify, new byte[] { 87 }));
-            AddService(Uuid128(CustomServiceUuid),
-                (Uuid128(CustomWriteUuid), Read | WriteWithoutResponse | Write, Encoding.ASCII.GetBytes("hello")),
-                (Uuid128(CustomIndicateUuid), Read | Indicate, new byte[0]));
+            Build();
+        }
+
+        /// <summary>
+        /// The device id the FOTA service reports; a firmware image must carry the same.
+        /// </summary>
+        public static byte[] DeviceId { get; } = Encoding.ASCII.GetBytes("BriraVo-RSL10-01");
+
+        /// <summary>
+        /// Whether the peripheral runs its bootloader (FOTA mode) rather than its application.
+        /// </summary>
+        public bool InBootloader { get; private set; }
+
+        /// <summary>
+        /// The firmware versions: 6-byte id and 16-bit version (major.minor.revision in 4.4.8 bits).
+        /// </summary>
+        public byte[] BootloaderVersion { get; private set; } = Version("BOOTLD", 0x1000);
+
+        public byte[] StackVersion { get; private set; } = Version("FOTA  ", 0x2300);
+
+        public byte[] AppVersion { get; private set; } = Version("APPTST", 0x1100);
+
+        /// <summary>
+        /// The build id of the BLE stack with the FOTA service.
+        /// </summary>
+        public byte[] StackBuildId { get; private set; } = Enumerable.Range(1, 32).Select(i => (byte)i).ToArray();
+
+        /// <summary>
+        /// The data characteristic of the FOTA service, present in the bootloader only.
+        /// </summary>
+        public GattAttribute FotaData { get; private set; }
+
+        /// <summary>
+        /// The characteristic whose write of 01 reboots the application into the bootloader.
+        /// </summary>
+        public GattAttribute FotaEnter { get; private set; }
+
+        private static byte[] Version(string id, ushort version) => Encoding.ASCII.GetBytes(id).Concat(BitConverter.GetBytes(version)).ToArray();
+
+        private static byte[] FotaUuid(int number) => Uuid128(FotaServiceUuid.Replace("d600", "d6" + number.ToString("00")));
+
+        /// <summary>
+        /// Builds the GATT database and advertising lists of the running firmware.
+        /// </summary>
+        private void Build()
+        {
+            Attributes.Clear();
+            ServiceUuids16.Clear();
+            ServiceUuids128.Clear();
+            var fota = new List<(byte[] Uuid, int Properties, byte[] Value)>
+            {
+                (FotaUuid(2), Read, DeviceId),
+                (FotaUuid(3), Read, BootloaderVersion),
+                (FotaUuid(4), Read, StackVersion),
+                (FotaUuid(5), Read, AppVersion),
+                (FotaUuid(6), Read, StackBuildId),
+                (FotaUuid(7), WriteWithoutResponse, new byte[1]),
+            };
+            if (InBootloader)
+            {
+                fota.Insert(0, (FotaUuid(1), WriteWithoutResponse | Notify, new byte[0]));
+                ServiceUuids128.Add(Guid.Parse(FotaServiceUuid));
+            }
+            else
+            {
+                AddService(Uuid16(0x180F), (Uuid16(0x2A19), Read | Notify, new byte[] { 87 }));
+                AddService(Uuid128(CustomServiceUuid),
+                    (Uuid128(CustomWriteUuid), Read | WriteWithoutResponse | Write, Encoding.ASCII.GetBytes("hello")),
+                    (Uuid128(CustomIndicateUuid), Read | Indicate, new byte[0]));
+                ServiceUuids16.Add(0x180F);
+                ServiceUuids128.Add(Guid.Parse(CustomServiceUuid));
+            }
+            AddService(Uuid128(FotaServiceUuid), fota.ToArray());
+            FotaData = Attributes.FirstOrDefault(attribute => attribute.Type.SequenceEqual(FotaUuid(1)));
+            FotaEnter = Attributes.First(attribute => attribute.Type.SequenceEqual(FotaUuid(7)));
+        }
+
+        /// <summary>
+        /// Reboots into the bootloader.
+        /// </summary>
+        public void EnterBootloader()
+        {
+            InBootloader = true;
+            Build();
+        }
+
+        /// <summary>
+        /// Reboots with a received image: one built for another BLE stack is a new stack with the FOTA service, after which the
+        /// bootloader runs again; one built for the running stack is the application, which then runs.
+        /// </summary>
+        public void Apply(byte[] image)
+        {
+            var info = new ImageInfo(image);
+            InBootloader = !info.BuildId.SequenceEqual(StackBuildId);
+            if (InBootloader)
+            {
+                StackBuildId = info.BuildId;
+                StackVersion = info.Version;
+            }
+            else
+                AppVersion = info.Version;
+            Build();
         }
 
         public string Name { get; set; } = "Sensor";
@@ -39,9 +139,9 @@ namespace Rsl10Dongle
         /// </summary>
         public ushort Mtu { get; set; } = 185;
 
-        public List<ushort> ServiceUuids16 { get; } = new List<ushort> { 0x180F };
+        public List<ushort> ServiceUuids16 { get; } = new List<ushort>();
 
-        public List<Guid> ServiceUuids128 { get; } = new List<Guid> { Guid.Parse(CustomServiceUuid) };
+        public List<Guid> ServiceUuids128 { get; } = new List<Guid>();
 
         /// <summary>
         /// The attributes in handle order.
@@ -126,7 +226,8 @@ namespace Rsl10Dongle
         {
             var data = new List<byte>();
             AddStructure(data, 0x09, Encoding.UTF8.GetBytes(Name));
-            AddStructure(data, 0x03, ServiceUuids16.SelectMany(BitConverter.GetBytes).ToArray());
+            if (ServiceUuids16.Count > 0)
+                AddStructure(data, 0x03, ServiceUuids16.SelectMany(BitConverter.GetBytes).ToArray());
             AddStructure(data, 0x07, ServiceUuids128.SelectMany(uuid => uuid.ToByteArray(true).Reverse()).ToArray());
             return data.ToArray();
         }

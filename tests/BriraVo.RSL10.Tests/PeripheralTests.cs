@@ -79,7 +79,7 @@ namespace BriraVo.RSL10.Tests
 
             var services = peripheral.DiscoverServices(15000);
 
-            Assert.Equal(new[] { new Uuid("180F"), new Uuid(SimulatedPeripheral.CustomServiceUuid) }, services.Select(service => service.Uuid));
+            Assert.Equal(new[] { new Uuid("180F"), new Uuid(SimulatedPeripheral.CustomServiceUuid), new Uuid(SimulatedPeripheral.FotaServiceUuid) }, services.Select(service => service.Uuid));
             var batteryLevel = (Characteristic)peripheral.FindCharacteristic(new Uuid("2A19"));
             var indicating = (Characteristic)peripheral.FindService(SimulatedPeripheral.CustomServiceUuid).GetCharacteristic(SimulatedPeripheral.CustomIndicateUuid);
             var writable = (Characteristic)services[1].GetCharacteristic(SimulatedPeripheral.CustomWriteUuid);
