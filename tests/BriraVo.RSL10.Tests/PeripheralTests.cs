@@ -73,6 +73,17 @@ namespace BriraVo.RSL10.Tests
         }
 
         [Fact]
+        public void APeripheralCreatedFromItsUuidConnectsToTheSameAddress()
+        {
+            var created = ((Central)central).CreatePeripheralByUuid(peripheral.Uuid, "Sensor");
+
+            Assert.Equal(peripheral.Address.Address, created.Address.Address);
+            Assert.Equal(BluetoothAddressType.Random, created.Address.Type);
+            created.Connect(10000);
+            Assert.True(created.IsConnected);
+        }
+
+        [Fact]
         public void DiscoveryFindsTheServicesCharacteristicsAndConfigurations()
         {
             Connect();
