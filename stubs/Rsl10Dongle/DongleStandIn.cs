@@ -19,6 +19,7 @@ namespace Rsl10Dongle
         private readonly PseudoTerminal terminal = new PseudoTerminal();
         private readonly object sendLock = new object();
         private readonly Thread receiveThread;
+        private readonly Queue<byte[]> indications = new Queue<byte[]>();
         private Timer advertising;
         private bool disposed;
         private bool connecting;
@@ -72,7 +73,7 @@ namespace Rsl10Dongle
                     while (buffer.Count >= 9 && buffer.Count >= 9 + Word(buffer, 7))
                     {
                         var id = (MessageId)Word(buffer, 1);
-                        var destination = new TaskId((ushort)Word(buffer, 3));
+                        var destination = new TaskId(Word(buffer, 3));
                         byte[] parameters = buffer.Skip(9).Take(Word(buffer, 7)).ToArray();
                         buffer.RemoveRange(0, 9 + parameters.Length);
                         Handle(id, destination, parameters);
@@ -237,6 +238,11 @@ namespace Rsl10Dongle
                     break;
                 case MessageId.GATTC_EVENT_CFM:
                     IndicationsConfirmed++;
+                    // The next indication waits for the confirmation of the one before
+                    if (indications.Count > 0)
+                        indications.Dequeue();
+                    if (indications.Count > 0)
+                        Send(MessageId.GATTC_EVENT_REQ_IND, TaskType.TASK_ID_GATTC, 0, indications.Peek());
                     break;
                 case MessageId.APP_TX_PWR_CMD:
                     // This firmware takes the power as one signed dBm byte, -18 to 6
@@ -272,6 +278,7 @@ namespace Rsl10Dongle
                 return;
             Peripheral.Connected = false;
             pairing = null;
+            indications.Clear();
             Send(MessageId.GAPC_DISCONNECT_IND, TaskType.TASK_ID_GAPC, 0, 0, 0, reason);
         }
 
@@ -305,8 +312,15 @@ namespace Rsl10Dongle
                 if (configuration == null || configuration.Value[0] == 0)
                     continue;
                 bool indicate = (configuration.Value[0] & 0x02) != 0;
-                Send(indicate ? MessageId.GATTC_EVENT_REQ_IND : MessageId.GATTC_EVENT_IND, TaskType.TASK_ID_GATTC, 0,
-                    new DataBlock { (byte)(indicate ? GattcOperation.GATTC_INDICATE : GattcOperation.GATTC_NOTIFY), 0, (ushort)characteristic.Value.Length, value.Handle, characteristic.Value }.ToArray());
+                byte[] parameters = new DataBlock { (byte)(indicate ? GattcOperation.GATTC_INDICATE : GattcOperation.GATTC_NOTIFY), 0, (ushort)characteristic.Value.Length, value.Handle, characteristic.Value }.ToArray();
+                if (!indicate)
+                    Send(MessageId.GATTC_EVENT_IND, TaskType.TASK_ID_GATTC, 0, parameters);
+                else
+                {
+                    indications.Enqueue(parameters);
+                    if (indications.Count == 1)
+                        Send(MessageId.GATTC_EVENT_REQ_IND, TaskType.TASK_ID_GATTC, 0, parameters);
+                }
             }
         }
 
