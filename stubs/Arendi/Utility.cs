@@ -90,6 +90,11 @@ namespace Arendi.BleLibrary.Utility
             if (timeout >= 0)
                 timer = new Timer(_ => Completed(BleResult.ConnectionTimeout), null, timeout, Timeout.Infinite);
             cancellationRegistration = cancellationToken.Register(Cancel);
+            lock (sync)
+            {
+                if (finished)
+                    return;
+            }
             try
             {
                 Start();
