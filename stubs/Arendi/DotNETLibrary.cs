@@ -59,22 +59,17 @@ namespace Arendi.DotNETLibrary.Log.log4net
             log = global::log4net.LogManager.GetLogger(typeof(LogProvider).Assembly, name);
         }
 
+        private LogLevel level = LogLevel.Info;
+
         public LogLevel Level
         {
-            get
-            {
-                var level = ((global::log4net.Repository.Hierarchy.Logger)log.Logger).EffectiveLevel;
-                return level <= global::log4net.Core.Level.Trace ? LogLevel.Trace
-                    : level <= global::log4net.Core.Level.Debug ? LogLevel.Debug
-                    : level <= global::log4net.Core.Level.Info ? LogLevel.Info
-                    : level <= global::log4net.Core.Level.Warn ? LogLevel.Warn
-                    : level <= global::log4net.Core.Level.Error ? LogLevel.Error : LogLevel.Fatal;
-            }
+            get => level;
             set
             {
                 var levels = new[] { global::log4net.Core.Level.Trace, global::log4net.Core.Level.Debug, global::log4net.Core.Level.Info,
                     global::log4net.Core.Level.Warn, global::log4net.Core.Level.Error, global::log4net.Core.Level.Fatal };
                 ((global::log4net.Repository.Hierarchy.Logger)log.Logger).Level = levels[(int)value];
+                level = value;
             }
         }
 

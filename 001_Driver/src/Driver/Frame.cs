@@ -10,7 +10,6 @@ namespace BriraVo.RSL10.Driver
         public Frame(MessageId id, TaskId source, TaskId destination, IEncodable parameter)
             : this(id, source, destination, parameter.Encode().ToArray())
         {
-            ParameterObject = parameter;
         }
 
         public Frame(MessageId id, TaskId source, TaskId destination, byte[] parameter)
@@ -33,7 +32,7 @@ namespace BriraVo.RSL10.Driver
         public byte[] ParameterData { get; private set; }
 
         /// <summary>
-        /// Gets the message object: the decoded message of a received frame (null where the id has no decoder), the encoded one of a sent frame.
+        /// Gets the message object: the decoded message of a received frame, or null where the id has no decoder.
         /// </summary>
         public object ParameterObject { get; internal set; }
     }
