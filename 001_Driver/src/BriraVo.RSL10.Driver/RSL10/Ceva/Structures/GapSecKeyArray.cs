@@ -29,7 +29,7 @@ namespace BriraVo.RSL10.Driver.Ceva
                     arrayInst.Add(new GapSecKey(data, ref offset));
                 }
             }
-            finally
+            catch
             {
                 if(arrayInst.Count > 0)
                 {
