@@ -24,7 +24,7 @@ namespace BriraVo.RSL10.Driver.Ceva
             List<GattcReadMultiple> arrayInst = new List<GattcReadMultiple>();
             try
             {
-                while(true)
+                while(offset < data.Length)
                 {
                     arrayInst.Add(new GattcReadMultiple(data, ref offset));
                 }
