@@ -217,9 +217,9 @@ namespace BriraVo.RSL10.Driver.Ceva
     /// </summary>
     public enum GapRndAddrType
     {
-        GAP_STATIC_ADDR = 0x00,
-        GAP_NON_RSLV_ADDR = 0x40,
-        GAP_RSLV_ADDR = 0x60,
+        GAP_STATIC_ADDR = 0xC0,
+        GAP_NON_RSLV_ADDR = 0x00,
+        GAP_RSLV_ADDR = 0x40,
     }
 
     /// <summary>
