@@ -285,6 +285,7 @@ namespace BriraVo.RSL10.Driver.Ceva
                 while (true)	// break readarray to end anyway
                     list.Add(new GapBdaddr(data, ref offset));
             }
+            catch { }
             finally
             {
                 if (list.Count != 0)
