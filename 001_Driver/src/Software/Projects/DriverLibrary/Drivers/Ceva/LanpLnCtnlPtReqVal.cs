@@ -116,7 +116,7 @@ namespace BriraVo.RSL10.Driver.Ceva
 			}
 
 			block.Add(newBlock);
-			for (Int32 i = newBlock.Count; i < 0; i++) {
+			for (Int32 i = newBlock.Count; i < 4; i++) {
 				block.Add((byte)0x00);
 			}
 			return block;
