@@ -59,6 +59,12 @@ namespace BriraVo.RSL10.Driver.Ceva
                     tmp.Add(new GattmAttDesc(data, ref offset));
                 }
             }
+            catch (System.IndexOutOfRangeException)
+            {
+            }
+            catch (System.ArgumentException)
+            {
+            }
             finally
             {
                 if (tmp.Count != 0)
