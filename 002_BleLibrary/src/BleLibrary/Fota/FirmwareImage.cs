@@ -96,7 +96,7 @@ namespace BriraVo.RSL10.Fota
             ImageData = new byte[imageSize];
             Array.Copy(fileData, (int) startOffset, ImageData, 0, (int) imageSize);
 
-            offset = imageSize;
+            offset = startOffset + imageSize;
             // alignment to page
             offset += FlashPageSize - offset % FlashPageSize;
         }
