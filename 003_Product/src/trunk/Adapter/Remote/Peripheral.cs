@@ -281,7 +281,7 @@ namespace BriraVo.RSL10.Adapter.Remote
 
         private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
         {
-            if (args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC && args.Frame.SourceTask.Instance != ConnectionHandle) return;
+            if ((args.Frame.SourceTask.Type == TaskType.TASK_ID_GAPC || args.Frame.SourceTask.Type == TaskType.TASK_ID_GATTC) && args.Frame.SourceTask.Instance != ConnectionHandle) return;
 
             switch (args.Frame.Id)
             {
