@@ -86,7 +86,7 @@ namespace BriraVo.RSL10.Driver.Ceva
             }
 
             pspcValueTag.Add(tempUnion);
-            for (int i = tempUnion.Count; i < 0; i++) pspcValueTag.Add((byte)0);
+            for (int i = tempUnion.Count; i < sizeof(UInt16); i++) pspcValueTag.Add((byte)0);
 
             return pspcValueTag;
         }

@@ -84,7 +84,7 @@ namespace BriraVo.RSL10.Driver.Ceva
             }
 
             pspwVt.Add(tempUnion);
-            for (int i = tempUnion.Count; i < 0; i++) pspwVt.Add((byte)0);
+            for (int i = tempUnion.Count; i < sizeof(UInt16); i++) pspwVt.Add((byte)0);
 
             return pspwVt;
         }
