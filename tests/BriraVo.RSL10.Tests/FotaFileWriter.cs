@@ -6,7 +6,7 @@ using System.Text;
 namespace BriraVo.RSL10.Tests
 {
     /// <summary>
-    /// Writes a small .fota file: a FOTA image at 0x000 and an application image at 0x800 (layout of shared/fota.md §4).
+    /// Writes a small .fota file: a FOTA image at 0x000 and an application image at 0x800.
     /// </summary>
     public static class FotaFileWriter
     {

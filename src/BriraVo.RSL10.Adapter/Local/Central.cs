@@ -320,7 +320,7 @@ namespace BriraVo.RSL10.Adapter.Local
 
 			EventHelper.TriggerEvent(PeripheralDiscovered, this, new PeripheralDiscoveredEventArgs(
 				new Remote.Peripheral(this, bluetoothAddress, name), rssi,
-				infos, isUndirected), 50);
+				infos, isUndirected));
 		}
 
 		private void ProtocolHandlerOnFrameReceived(object sender, FrameReceivedEventArgs args)
@@ -430,11 +430,11 @@ namespace BriraVo.RSL10.Adapter.Local
 				if (e.Result == BleResult.Success)
 				{
 					SystemInformation = initTask.InfoDictionary;
-					EventHelper.TriggerEvent(SystemInformationUpdated, this, new System.EventArgs(), 50);
+					EventHelper.TriggerEvent(SystemInformationUpdated, this, new System.EventArgs());
 				}
 				else
 				{
-					EventHelper.TriggerEvent(FatalError, this, new FatalErrorEventArgs("Failed to initialize dongle"), 50);
+					EventHelper.TriggerEvent(FatalError, this, new FatalErrorEventArgs("Failed to initialize dongle"));
 				}
 			}
 
@@ -446,7 +446,7 @@ namespace BriraVo.RSL10.Adapter.Local
 				}
 				else
 				{
-					EventHelper.TriggerEvent(FatalError, this, new FatalErrorEventArgs("Failed to configure dongle"), 50);
+					EventHelper.TriggerEvent(FatalError, this, new FatalErrorEventArgs("Failed to configure dongle"));
 				}
 			}
 

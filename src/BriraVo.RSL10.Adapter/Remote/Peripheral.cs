@@ -195,7 +195,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                     OnSecurityChanged(new SecuritySet(1, 1));
                     OnDataLengthChanged(new DataLengthSet(27, 27));
                     OnPhyChanged(new PhySet(Arendi.BleLibrary.Remote.Phy.Le1M, Arendi.BleLibrary.Remote.Phy.Le1M));
-                    OnAttMtuChanged(23);
+                    OnAttMtuChanged(PeripheralBase.AttMtuMinimum);
                     SetState(State.Connected);
                 }
                 else if (e.Result == BleResult.AlreadyConnected)

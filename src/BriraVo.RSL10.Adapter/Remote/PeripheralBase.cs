@@ -735,7 +735,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             
             State oldState = State;
             State = newState;
-            EventHelper.TriggerEvent(StateChanged, this, new StateChangedEventArgs(this, oldState, newState), 50);
+            EventHelper.TriggerEvent(StateChanged, this, new StateChangedEventArgs(this, oldState, newState));
             
             switch (newState)
             {
@@ -768,7 +768,7 @@ namespace BriraVo.RSL10.Adapter.Remote
                 return;
             }
             Bond = bond;
-            EventHelper.TriggerEvent(BondChanged, this, new BondChangedEventArgs(bond), 50);
+            EventHelper.TriggerEvent(BondChanged, this, new BondChangedEventArgs(bond));
         }
 
         /// <summary>
@@ -805,7 +805,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="e">Connected event arguments</param>
         protected void OnConnected(object sender, ConnectedEventArgs e)
         {
-            EventHelper.TriggerEvent(Connected, sender, e, 50);
+            EventHelper.TriggerEvent(Connected, sender, e);
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="e">Disconnected event arguments</param>
         protected void OnDisconnected(object sender, DisconnectedEventArgs e)
         {
-            EventHelper.TriggerEvent(Disconnected, sender, e, 50);
+            EventHelper.TriggerEvent(Disconnected, sender, e);
         }
 
         /// <summary>
@@ -825,7 +825,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="e">Encrypted event arguments</param>
         protected void OnEncrypted(object sender, EncryptedEventArgs e)
         {
-            EventHelper.TriggerEvent(Encrypted, sender, e, 50);
+            EventHelper.TriggerEvent(Encrypted, sender, e);
         }
 
         /// <summary>
@@ -840,7 +840,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             if (updateRequired)
             {
                 Log.Info($"Parameter update ({newParameter})");
-                EventHelper.TriggerEvent(ParameterChanged, this, new ParameterChangedEventArgs(newParameter), 50);
+                EventHelper.TriggerEvent(ParameterChanged, this, new ParameterChangedEventArgs(newParameter));
             }
         }
 
@@ -856,7 +856,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             if (updateRequired)
             {
                 Log.Info($"Security update ({newSecurity})");
-                EventHelper.TriggerEvent(SecurityChanged, this, new SecurityChangedEventArgs(newSecurity), 50);
+                EventHelper.TriggerEvent(SecurityChanged, this, new SecurityChangedEventArgs(newSecurity));
             }
         }
 
@@ -872,7 +872,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             if (updateRequired)
             {
                 Log.Info($"Data length update (TX:{newDataLength.MaxTxOctets}Bytes RX:{newDataLength.MaxRxOctets}Bytes)");
-                EventHelper.TriggerEvent(DataLengthChanged, this, new DataLengthChangedEventArgs(newDataLength), 50);
+                EventHelper.TriggerEvent(DataLengthChanged, this, new DataLengthChangedEventArgs(newDataLength));
             }
         }
 
@@ -888,7 +888,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             if (updateRequired)
             {
                 Log.Info($"Phy update (TX:{TextConverter.GetText(newPhy.Tx)} RX:{TextConverter.GetText(newPhy.Rx)})");
-                EventHelper.TriggerEvent(PhyChanged, this, new PhyChangedEventArgs(newPhy), 50);
+                EventHelper.TriggerEvent(PhyChanged, this, new PhyChangedEventArgs(newPhy));
             }
         }
 
@@ -904,7 +904,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             if (updateRequired)
             {
                 Log.Info($"ATT MTU update (MTU:{newAttMtu}Bytes)");
-                EventHelper.TriggerEvent(AttMtuChanged, this, new AttMtuChangedEventArgs(attMtu), 50);
+                EventHelper.TriggerEvent(AttMtuChanged, this, new AttMtuChangedEventArgs(attMtu));
             }
         }
 
@@ -915,7 +915,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="e">Authentication passkey display event arguments</param>
         protected void OnAuthenticationPasskeyDisplay(object sender, AuthenticationPasskeyDisplayEventArgs e)
         {
-            EventHelper.TriggerEvent(AuthenticationPasskeyDisplay, sender, e, 50);
+            EventHelper.TriggerEvent(AuthenticationPasskeyDisplay, sender, e);
         }
 
         /// <summary>
@@ -925,7 +925,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="e">Authentication passkey entry event arguments</param>
         protected void OnAuthenticationPasskeyEntry(object sender, AuthenticationPasskeyEntryEventArgs e)
         {
-            EventHelper.TriggerEvent(AuthenticationPasskeyEntry, sender, e, 50);
+            EventHelper.TriggerEvent(AuthenticationPasskeyEntry, sender, e);
         }
 
         /// <summary>
@@ -935,7 +935,7 @@ namespace BriraVo.RSL10.Adapter.Remote
         /// <param name="e">Authentication passkey complete event arguments</param>
         protected void OnAuthenticationPasskeyComplete(object sender, AuthenticationPasskeyCompleteEventArgs e)
         {
-            EventHelper.TriggerEvent(AuthenticationPasskeyComplete, sender, e, 50);
+            EventHelper.TriggerEvent(AuthenticationPasskeyComplete, sender, e);
         }
 
         /// <summary>
