@@ -45,7 +45,7 @@ namespace BriraVo.RSL10.Fota
             uint imageFormatDescrOffsetAbs = BufferAccess.ReadUInt32LittleEndian(fileData, (int) offset);
             offset += 4;
 
-            uint relativeBaseAddress = (uint) (headerSize & ~(FlashPageSize - 1));
+            uint relativeBaseAddress = headerSize & ~(FlashPageSize - 1);
 
             uint versionInfoOffset = versionInfoOffsetAbs - relativeBaseAddress + startOffset;
             uint imageFormatDescrOffset = imageFormatDescrOffsetAbs - relativeBaseAddress + startOffset;

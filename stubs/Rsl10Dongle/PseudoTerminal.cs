@@ -27,7 +27,7 @@ namespace Rsl10Dongle
             cfmakeraw(termios);
             tcsetattr(slave, 0, termios);
 
-            Stream = new FileStream(new SafeFileHandle((IntPtr)master, true), FileAccess.ReadWrite, 1);
+            Stream = new FileStream(new SafeFileHandle(master, true), FileAccess.ReadWrite, 1);
         }
 
         /// <summary>

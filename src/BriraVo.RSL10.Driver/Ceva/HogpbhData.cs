@@ -130,7 +130,7 @@ namespace BriraVo.RSL10.Driver.Ceva
             {
                 case UsedVariable.ProtoMode:
                     {
-                        dataToEncode.Add((byte)ProtoMode);
+                        dataToEncode.Add(ProtoMode);
                         break;
                     }
 
