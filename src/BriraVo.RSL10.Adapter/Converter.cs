@@ -52,7 +52,7 @@ namespace BriraVo.RSL10.Adapter
             }
         }
 
-        internal static SecuritySet ConenctionSecurityFromAuth(bool encrypted, GapAuth auth)
+        internal static SecuritySet ConnectionSecurityFromAuth(bool encrypted, GapAuth auth)
         {
             var mitm = (auth & GapAuth.GAP_AUTH_REQ_MITM_NO_BOND) == GapAuth.GAP_AUTH_REQ_MITM_NO_BOND;
             var sc = (auth & GapAuth.GAP_AUTH_REQ_SEC_CON_NO_MITM_NO_BOND) == GapAuth.GAP_AUTH_REQ_SEC_CON_NO_MITM_NO_BOND;

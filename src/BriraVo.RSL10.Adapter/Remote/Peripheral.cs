@@ -240,7 +240,7 @@ namespace BriraVo.RSL10.Adapter.Remote
             {
                 if (e.Result == BleResult.Success)
                 {
-                    OnSecurityChanged(Converter.ConenctionSecurityFromAuth(true, taskEncrypt.Auth));
+                    OnSecurityChanged(Converter.ConnectionSecurityFromAuth(true, taskEncrypt.Auth));
                 }
 
                 OnEncrypted(this, new EncryptedEventArgs(e.Result));
