@@ -1,4 +1,4 @@
-// The caller's part: opens the RSL10 dongle as an Arendi central and runs the library's jobs.
+// The caller's part: opens the RSL10 dongle as an Arendi central and uses what the library offers.
 // Usage: dotnet run --project example -- <serial port> [bond folder] [.fota file]
 using System;
 using System.IO;
@@ -33,7 +33,7 @@ public static class Program
         ((log4net.Repository.Hierarchy.Hierarchy)log4net.LogManager.GetRepository(typeof(Program).Assembly)).Root.Level = log4net.Core.Level.Warn;
         ((log4net.Repository.Hierarchy.Logger)log4net.LogManager.GetLogger("BriraVo.RSL10.Adapter.Local.Central").Logger).Level = log4net.Core.Level.Info;
 
-        // Job 1: open the dongle
+        // Open the dongle
         ICentral central = CentralFactory.GetCentral(args[0], bondFolder);
         central.FatalError += (sender, e) => Console.WriteLine("Fatal error: " + e.Message);
         if (!SpinWait.SpinUntil(() => central.SystemInformation.Count > 0, 5000))
@@ -44,10 +44,10 @@ public static class Program
         foreach (var item in central.SystemInformation)
             Console.WriteLine($"{item.Key}: {item.Value}");
 
-        // Job 3: TX power (the central logs the result)
+        // TX power (the central logs the result)
         central.SetTxPower(0);
 
-        // Job 2: scan, without and with a service UUID filter
+        // Scan, without and with a service UUID filter
         IPeripheral peripheral = Scan(central, null);
         Scan(central, new[] { new Uuid("180F") });
         if (peripheral == null)
@@ -64,11 +64,11 @@ public static class Program
 
     private static void UsePeripheral(IPeripheral peripheral)
     {
-        // Job 4: connect
+        // Connect
         peripheral.Connect(10000);
         Console.WriteLine($"Connected: {peripheral.State}");
 
-        // Job 8: link settings
+        // Link settings
         Console.WriteLine($"ATT MTU: {peripheral.ExchangeAttMtu(247)}");
         peripheral.UpdateDataLength(new DataLengthSet(251, 251));
         Console.WriteLine($"Data length: {peripheral.DataLength}");
@@ -78,7 +78,7 @@ public static class Program
         Console.WriteLine($"Connection parameters: {peripheral.Parameter}");
         Console.WriteLine($"RSSI: {peripheral.ReadRssi(2000)} dBm");
 
-        // Job 5: discover
+        // Discover
         foreach (var service in peripheral.DiscoverServices(15000))
         {
             Console.WriteLine($"Service {service.Uuid}");
@@ -86,7 +86,7 @@ public static class Program
                 Console.WriteLine($"  Characteristic {characteristic.Uuid} ({characteristic.Property}), descriptors: {string.Join(", ", characteristic.Descriptors.Keys)}");
         }
 
-        // Job 6: read and write
+        // Read and write
         var batteryLevel = peripheral.FindCharacteristic(new Uuid("2A19"));
         Console.WriteLine($"Battery level: {batteryLevel.ReadData(4000, CancellationToken.None)[0]} %");
         Console.WriteLine($"Battery level notifications: 0x{BinaryString.ToString(batteryLevel.Descriptors[DescriptorType.ClientCharacteristicConfiguration].ReadData(4000, CancellationToken.None))}");
@@ -97,7 +97,7 @@ public static class Program
         custom.WriteData(Encoding.ASCII.GetBytes("without response"), WriteType.WithoutResponse, 4000, CancellationToken.None);
         Console.WriteLine($"Written without response, read back: {Encoding.ASCII.GetString(custom.ReadData(4000, CancellationToken.None))}");
 
-        // Job 7: notifications and indications (the peripheral sends back what is written)
+        // Notifications and indications (the peripheral sends back what is written)
         var arrived = new SemaphoreSlim(0);
         batteryLevel.NotificationReceived += (sender, e) => { Console.WriteLine($"Notification: {Encoding.ASCII.GetString(e.Data)}"); arrived.Release(); };
         batteryLevel.ChangeNotification(true, 4000, CancellationToken.None);
@@ -111,14 +111,14 @@ public static class Program
         arrived.Wait(2000);
         indicating.ChangeIndication(false, 4000, CancellationToken.None);
 
-        // Job 4: disconnect
+        // Disconnect
         peripheral.Disconnect(3000);
         Console.WriteLine($"Disconnected: {peripheral.State}");
     }
 
     private static void Secure(ICentral central, IPeripheral peripheral)
     {
-        // Job 9: pair and bond, entering the passkey the peripheral displays
+        // Pair and bond, entering the passkey the peripheral displays
         central.SecurityManager.BondingSupported = true;
         central.SecurityManager.IoCapabilities = IoCapabilities.KeyboardOnly;
         peripheral.AuthenticationPasskeyEntry += (sender, e) =>
@@ -148,7 +148,7 @@ public static class Program
 
     private static void Update(IPeripheral peripheral, string fotaFile)
     {
-        // Job 11: update the firmware over the air from a .fota file (job 10 reads it)
+        // Update the firmware over the air from a .fota file
         var file = new FotaFile(fotaFile);
         Console.WriteLine($"FOTA file: {file.FotaImage.Version} and {file.AppImage.Version}");
         var controller = new FotaController();
