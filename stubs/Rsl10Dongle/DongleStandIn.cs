@@ -197,6 +197,8 @@ namespace Rsl10Dongle
                 case MessageId.GAPC_BOND_CFM:
                     if (p[0] == (byte)GapcBond.GAPC_TK_EXCH && pairing != null)
                         Pair(p[1] == 1 && p.Skip(2).Take(16).SequenceEqual(pairing));
+                    else if (p[0] == (byte)GapcBond.GAPC_NC_EXCH && pairing != null)
+                        Pair(p[1] == 1);
                     break;
                 case MessageId.GAPC_ENCRYPT_CMD:
                     if (peripheral.Ltk != null && p.Skip(2).Take(16).SequenceEqual(peripheral.Ltk) && p.Skip(18).Take(2).SequenceEqual(peripheral.Ediv) && p.Skip(20).Take(8).SequenceEqual(peripheral.Rand))
@@ -325,14 +327,17 @@ namespace Rsl10Dongle
         }
 
         /// <summary>
-        /// Pairing as a display-only peripheral that asks for MITM protection: a central with a keyboard enters
-        /// the passkey the peripheral displays; any other pairs without (just works).
+        /// Pairing as a peripheral with a display and yes/no that asks for MITM protection: with LESC, a central with
+        /// a display and yes/no compares the number both display (the peripheral's user confirms); else a central
+        /// with a keyboard enters the passkey the peripheral displays; any other pairs without (just works).
         /// </summary>
         private void Bond(byte[] p)
         {
             bondRequest = p;
             var ioCapabilities = (GapIoCap)p[1];
-            if (ioCapabilities != GapIoCap.GAP_IO_CAP_KB_ONLY && ioCapabilities != GapIoCap.GAP_IO_CAP_KB_DISPLAY)
+            bool numericComparison = (p[3] & (byte)GapAuth.GAP_AUTH_REQ_SEC_CON_NO_MITM_NO_BOND) != 0 &&
+                (ioCapabilities == GapIoCap.GAP_IO_CAP_DISPLAY_YES_NO || ioCapabilities == GapIoCap.GAP_IO_CAP_KB_DISPLAY);
+            if (!numericComparison && ioCapabilities != GapIoCap.GAP_IO_CAP_KB_ONLY && ioCapabilities != GapIoCap.GAP_IO_CAP_KB_DISPLAY)
             {
                 Pair(true);
                 return;
@@ -340,7 +345,10 @@ namespace Rsl10Dongle
             uint passkey = (uint)Random.Shared.Next(1000000);
             pairing = BitConverter.GetBytes(passkey).Concat(new byte[12]).ToArray();
             Display($"Passkey: {passkey:D6}");
-            Send(MessageId.GAPC_BOND_REQ_IND, TaskType.TASK_ID_GAPC, 0, (byte)GapcBond.GAPC_TK_EXCH, (byte)GapTkType.GAP_TK_KEY_ENTRY);
+            if (numericComparison)
+                Send(MessageId.GAPC_BOND_REQ_IND, TaskType.TASK_ID_GAPC, 0, pairing.Take(4).Prepend((byte)GapcBond.GAPC_NC_EXCH).ToArray());
+            else
+                Send(MessageId.GAPC_BOND_REQ_IND, TaskType.TASK_ID_GAPC, 0, (byte)GapcBond.GAPC_TK_EXCH, (byte)GapTkType.GAP_TK_KEY_ENTRY);
         }
 
         /// <summary>

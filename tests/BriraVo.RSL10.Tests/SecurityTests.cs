@@ -83,6 +83,26 @@ namespace BriraVo.RSL10.Tests
         }
 
         [Fact]
+        public void NumericComparisonWaitsForTheUsersAnswer()
+        {
+            central.SecurityManager.BondingSupported = true;
+            ((Adapter.Local.SecurityManager)central.SecurityManager).Lesc = true;
+            central.SecurityManager.IoCapabilities = IoCapabilities.DisplayYesNo;
+            var peripheral = (Adapter.Remote.PeripheralBase)CentralTests.Discover(central);
+            bool match = false;
+            peripheral.AuthenticationPasskeyDisplay += (sender, e) => peripheral.AuthenticationDisplayMatchReply(match);
+            peripheral.Connect(10000);
+
+            var exception = Assert.Throws<BleException>(() => peripheral.Encrypt(true));
+            Assert.Equal(BleResult.UnknownError, exception.Result);
+            Assert.Empty(central.BondManager.BondList);
+
+            match = true;
+            peripheral.Encrypt(true);
+            Assert.Single(central.BondManager.BondList);
+        }
+
+        [Fact]
         public void DeletingABondRemovesItsFileAndRaisesBondRemoved()
         {
             ConnectAndEncrypt();

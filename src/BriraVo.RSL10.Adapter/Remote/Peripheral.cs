@@ -118,6 +118,11 @@ namespace BriraVo.RSL10.Adapter.Remote
             MyCentral.Dongle.TransmitFrame(new Frame(MessageId.GAPC_BOND_CFM, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)ConnectionHandle), new GapcBondCfm(GapcBond.GAPC_TK_EXCH, 1, new GapcBondCfmData(new GapSecKey(Converter.BuildTkFromPasskey(passkey))))));
         }
 
+        protected override void AuthenticationDisplayMatchReplyImpl(bool match)
+        {
+            MyCentral.Dongle.TransmitFrame(new Frame(MessageId.GAPC_BOND_CFM, new TaskId(TaskType.TASK_ID_APP), new TaskId(TaskType.TASK_ID_GAPC, (byte)ConnectionHandle), new GapcBondCfm(GapcBond.GAPC_NC_EXCH, (byte)(match ? 1 : 0), new GapcBondCfmData(new GapSecKey(new byte[16])))));
+        }
+
         #endregion PeripheralBase implementation
 
         private void ResetPeripheralToDisconnected()

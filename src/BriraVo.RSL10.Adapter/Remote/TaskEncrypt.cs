@@ -118,17 +118,6 @@ namespace BriraVo.RSL10.Adapter.Remote
 
                             passkeyOperation = true;
                             Peripheral.TriggerOnAuthenticationPasskeyDisplay(passkeyString, matchRequest: true);
-
-                            // Send confirmation.
-                            Central.Dongle.TransmitFrame(new Frame(
-                                MessageId.GAPC_BOND_CFM,
-                                new TaskId(TaskType.TASK_ID_APP),
-                                new TaskId(TaskType.TASK_ID_GAPC, (byte)ConnectionHandle),
-                                new GapcBondCfm(
-                                    gapcBondReqInd.Request,
-                                    accept: 1,
-                                    new GapcBondCfmData(
-                                        new GapSecKey(Converter.BuildTkFromPasskey(passkeyString))))));
                             break;
 
                         case GapcBond.GAPC_TK_EXCH:
