@@ -71,6 +71,33 @@ namespace BriraVo.RSL10.Tests
             }
         }
 
+        [Collection(nameof(BleConfiguration))]
+        [CollectionDefinition(nameof(BleConfiguration), DisableParallelization = true)]
+        public class Configuration
+        {
+            [Fact]
+            public void AConfigurationTheDongleRejectsIsAFatalError()
+            {
+                BleConfiguration.MaxAttMtu = 600;
+                try
+                {
+                    using (var dongle = new DongleStandIn())
+                    {
+                        var central = CentralFactory.GetCentral(dongle.PortName, Directory.CreateTempSubdirectory().FullName);
+                        var fatal = new ManualResetEventSlim();
+                        central.FatalError += (sender, e) => fatal.Set();
+
+                        Assert.True(fatal.Wait(5000));
+                        ((IDisposable)central).Dispose();
+                    }
+                }
+                finally
+                {
+                    BleConfiguration.MaxAttMtu = 247;
+                }
+            }
+        }
+
         [Fact]
         public void ScanDiscoversThePeripheralThroughItsFilterUntilStopped()
         {

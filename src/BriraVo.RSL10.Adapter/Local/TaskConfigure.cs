@@ -38,7 +38,7 @@ namespace BriraVo.RSL10.Adapter.Local
           {
             case GapmOperationFlags.GAPM_SET_DEV_CONFIG:
               {
-                this.Completed(BleResult.Success);
+                this.Completed(Central.HostStackResultToBleResult(gapmCmpEvt.Status));
                 break;
               }
           }
