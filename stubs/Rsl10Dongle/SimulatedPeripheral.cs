@@ -220,25 +220,25 @@ namespace Rsl10Dongle
         }
 
         /// <summary>
-        /// The advertisement: complete local name and the service UUID lists.
+        /// The advertisement: complete local name and the 128-bit service UUID list.
         /// </summary>
         public byte[] AdvertisingData()
         {
             var data = new List<byte>();
             AddStructure(data, 0x09, Encoding.UTF8.GetBytes(Name));
-            if (ServiceUuids16.Count > 0)
-                AddStructure(data, 0x03, ServiceUuids16.SelectMany(BitConverter.GetBytes).ToArray());
             AddStructure(data, 0x07, ServiceUuids128.SelectMany(uuid => uuid.ToByteArray(true).Reverse()).ToArray());
             return data.ToArray();
         }
 
         /// <summary>
-        /// The scan response: the TX power level.
+        /// The scan response: the TX power level and the 16-bit service UUID list.
         /// </summary>
         public byte[] ScanResponseData()
         {
             var data = new List<byte>();
             AddStructure(data, 0x0A, new byte[] { 0 });
+            if (ServiceUuids16.Count > 0)
+                AddStructure(data, 0x03, ServiceUuids16.SelectMany(BitConverter.GetBytes).ToArray());
             return data.ToArray();
         }
 

@@ -116,6 +116,15 @@ namespace BriraVo.RSL10.Tests
                 Assert.Equal("Sensor", found.Peripheral.Name);
                 Assert.Equal(-52, found.Rssi);
                 Assert.Equal(new byte[] { 0xC0, 0x11, 0x22, 0x33, 0x44, 0x55 }, found.Peripheral.Address.Address);
+                central.StopScan();
+
+                while (discovered.TryTake(out _))
+                {
+                }
+
+                // 0x180F is only in the scan response
+                central.StartScan(new[] { new Uuid("180F") });
+                Assert.True(discovered.TryTake(out _, 2000));
 
                 central.StopScan();
                 Thread.Sleep(200);

@@ -371,11 +371,11 @@ namespace BriraVo.RSL10.Adapter.Local
 					    {
 					        if (newElement.Report.EvtType == AdvType.ADV_CONN_UNDIR || newElement.Report.EvtType == AdvType.ADV_DISC_UNDIR)
 					        {
-					            HandleAdvertisement(newElement, null);
+					            advertiseReportList.Add(newElement);
 					        }
 					        else
 					        {
-					            advertiseReportList.Add(newElement);
+					            HandleAdvertisement(newElement, null);
 					        }
 					    }
 					    else
