@@ -18,6 +18,10 @@ namespace BriraVo.RSL10.Tests
             Assert.Equal(new byte[] { (byte)GapcBond.GAPC_LTK_EXCH, 1, 1, 2 }, encoded.Take(4));
             Assert.Equal(new byte[] { 0xEF, 0xBE, 8, 7 }, encoded.Skip(18).Take(4));
             Assert.Equal(new byte[] { 16, 0 }, encoded.Skip(28));
+
+            // A union takes the size of its largest member, whichever member it holds
+            var time = new PrfDateTime(2026, 12, 18, 10, 30, 0);
+            Assert.Equal(new GlpFilterUnion(new GlpFacingTime(time, time)).Encode().Count, new GlpFilterUnion(new GlpSeqNum(1, 2)).Encode().Count);
         }
 
         [Fact]

@@ -107,7 +107,8 @@ namespace BriraVo.RSL10.Driver.Ceva
 
             dblock.Add(usedBlock);
 
-            for (int i = usedBlock.Count; i < 0; i++)
+            // pad to the size of the largest member, the facing time filter
+            for (int i = usedBlock.Count; i < 16; i++)
             {
                 dblock.Add((byte)0);
             }
