@@ -131,8 +131,8 @@ namespace Rsl10Dongle
                     break;
                 case MessageId.GAPM_SET_DEV_CONFIG_CMD:
                     // The stack takes a maximal ATT MTU from 23 to 512
-                    bool mtuValid = Word(p, 38) >= 23 && Word(p, 38) <= 512;
-                    Send(MessageId.GAPM_CMP_EVT, TaskType.TASK_ID_GAPM, 0, p[0], mtuValid ? StatusOk : (byte)HostStackErrorCode.GAP_ERR_INVALID_PARAM);
+                    ushort maxMtu = Word(p, 38);
+                    Send(MessageId.GAPM_CMP_EVT, TaskType.TASK_ID_GAPM, 0, p[0], maxMtu >= 23 && maxMtu <= 512 ? StatusOk : (byte)HostStackErrorCode.GAP_ERR_INVALID_PARAM);
                     break;
                 case MessageId.GAPM_START_SCAN_CMD:
                     Send(MessageId.GAPM_CMP_EVT, TaskType.TASK_ID_GAPM, 0, p[0], StatusOk);

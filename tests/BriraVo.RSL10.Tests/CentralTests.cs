@@ -78,6 +78,7 @@ namespace BriraVo.RSL10.Tests
             [Fact]
             public void AConfigurationTheDongleRejectsIsAFatalError()
             {
+                ushort maxAttMtu = BleConfiguration.MaxAttMtu;
                 BleConfiguration.MaxAttMtu = 600;
                 try
                 {
@@ -93,7 +94,7 @@ namespace BriraVo.RSL10.Tests
                 }
                 finally
                 {
-                    BleConfiguration.MaxAttMtu = 247;
+                    BleConfiguration.MaxAttMtu = maxAttMtu;
                 }
             }
         }
